@@ -1,0 +1,9 @@
+/*
+ * Base for traps; onlyInCombat lets subclasses disable themselves outside combat.
+ */
+using UnityEngine;
+
+public class scr_Trap : MonoBehaviour
+{
+	public bool onlyInCombat = true;
+}
