@@ -335,7 +335,7 @@ public class scr_PostGameOver : MonoBehaviour
 				levels.Add(playerLevel);
 				
 				scr_SaveManager.instance.SetBool(
-					"Reward" + scr_GOList.Instance.GetCurrentAvatarScript().currentCharacter + playerLevel, 
+					"Reward" + scr_GOList.Instance.currentCharacter + playerLevel, 
 					true);
 
 				playerLevel = scr_Player.Instance.GetLevel();
@@ -369,7 +369,7 @@ public class scr_PostGameOver : MonoBehaviour
 			} else
 			{
 				_RewardsList[i].Process(true);
-				scr_Analytic.Instance.UnlockMissionReward(scr_GOList.Instance.currentCharacter, levels[i], _RewardsList[i], scr_GameManager.Instance.currentDifficulty == Difficulty.HardcoreMode);
+				scr_Analytic.Instance.UnlockMissionReward(scr_GOList.Instance.currentCharacter, levels[i], _RewardsList[i], scr_GameManager.Instance.difficulty == Difficulty.HardcoreMode);
 			}
 		}
 	}

@@ -392,14 +392,14 @@ public class scr_Room : scr_WorldObject
 	}
 
 	/// <summary>
-	/// Subscribed to the enemy manager's InitCompleted in InitManager. It does nothing unless the
-	/// tutorial state is FirstIntroTutorial or the room was already visited. A challenge takes
+	/// Subscribed to the enemy manager's InitCompleted in InitManager. It does nothing while a
+	/// tutorial runs (any state but NotInTutorial) or when the room was already visited. A challenge takes
 	/// precedence over a modifier. A modifier gets PreInit right away, while Init for either waits
 	/// for the player's arrival.
 	/// </summary>
 	public void		StartSecretRoomChallenge()
 	{
-		if (scr_GameManager.Instance.inTutorial != LoF.InTutorialEnum.FirstIntroTutorial)
+		if (scr_GameManager.Instance.inTutorial != LoF.InTutorialEnum.NotInTutorial)
 		{
 			return;
 		}

@@ -46,7 +46,7 @@ public class scr_Shuffler : MonoBehaviour
             // When the level state is 0, the color comes from the next level index. Example:
             // levelIndex 2 gives color 3 in state 0 and color 2 otherwise.
             cfg.colorType = (LoF.colorType) ((int)scr_GameManager.Instance.currentGameState.currentLevelState == 0 ? scr_GameManager.levelIndex + 1 : scr_GameManager.levelIndex);
-            if(scr_GameManager.Instance.inTutorial != LoF.tutorialType.NONE)
+            if(scr_GameManager.Instance.inTutorial != LoF.InTutorialEnum.NotInTutorial)
                 cfg.containChallenge = false;
             SetCardTex(cfg, i);
         }

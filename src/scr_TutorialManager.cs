@@ -1607,7 +1607,7 @@ public class scr_TutorialManager : MonoBehaviour
         // can still be restored later by RestoreStepPanel.
         m_TutoStep_PanelIndex = step;
 
-        if (scr_GameManager.Instance.currentGameState.currentLevelState == LoF.inGameState.CardTable)
+        if (scr_GameManager.Instance.currentGameState.currentLevelState == LoF.levelStateEnum.CardTable)
         {
             scr_PanelManager.Instance.UnhidePanel("Tuto");
             // Panel names are built from a fixed prefix plus the number: step 3 gives
@@ -1638,7 +1638,7 @@ public class scr_TutorialManager : MonoBehaviour
         if (m_TutoStep_PanelIndex == 0)
             return;
 
-        if (scr_GameManager.Instance.currentGameState.currentLevelState != LoF.inGameState.CardTable)
+        if (scr_GameManager.Instance.currentGameState.currentLevelState != LoF.levelStateEnum.CardTable)
             return;
 
         // Runs only at the card table and only when a panel index is stored.

@@ -1,0 +1,10 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using LoF;
+
+public enum StatOverride
+{
+	None,
+	Min,
+}

@@ -1,0 +1,14 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Norvinex.Tools
+{
+	public static class Utils
+	{
+		public static IEnumerator WaitForSecondsUnscaled(float seconds)
+		{
+			yield break;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LoF
+{
+	public enum buildTypeEnum
+	{
+		Full,
+		Demo,
+	}
+}

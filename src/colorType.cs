@@ -1,0 +1,10 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LoF
+{
+	public enum colorType
+	{
+	}
+}

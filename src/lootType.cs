@@ -1,0 +1,11 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LoF
+{
+	public enum lootType
+	{
+		GlyphKey,
+	}
+}

@@ -1,0 +1,18 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LoF
+{
+	public enum roomTypeEnum
+	{
+		UNUSED,
+		Combat,
+		Glyph,
+		Mystery,
+		Sacrificial,
+		Shop,
+		Upgrade,
+		Ressource,
+	}
+}

@@ -1,0 +1,8 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using LoF;
+
+public class scr_ModificatorHeavenOrHell : scr_Modificator
+{
+}

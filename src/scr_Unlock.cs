@@ -1,0 +1,14 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using LoF;
+
+public class scr_Unlock : ScriptableObject
+{
+	public string TypeName;
+	public int selectedIndex;
+
+	public void Process(bool flag)
+	{
+	}
+}
