@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
-public class scr_Unlock : ScriptableObject
+public class scr_Unlock : MonoBehaviour
 {
 	public string TypeName;
 	public int selectedIndex;
