@@ -3,20 +3,50 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// A black curtain that slides in and out over slideTime unscaled seconds; position is 1 when
+/// fully shown.
+/// </summary>
 public class scr_BlackSlider : MonoBehaviour
 {
 	public bool isShown;
+	public float slideTime = 0.5f;
+	public float position;
+
+	Coroutine _Slide;
 
 	public Coroutine HideAndWait()
 	{
-		return default;
+		HideSlider(false);
+		return _Slide;
 	}
 
-	public void HideSlider(bool flag)
+	public void HideSlider(bool instant)
 	{
+		Slide(false, instant);
 	}
 
-	public void ShowSlider(bool flag)
+	public void ShowSlider(bool instant)
 	{
+		Slide(true, instant);
+	}
+
+	void Slide(bool show, bool instant)
+	{
+		isShown = show;
+		if (_Slide != null)
+			StopCoroutine(_Slide);
+		_Slide = StartCoroutine(SlideCo(show ? 1 : 0, instant ? 0 : slideTime));
+	}
+
+	IEnumerator SlideCo(float target, float duration)
+	{
+		float start = position;
+		for (float t = 0; t < duration; t += Time.unscaledDeltaTime)
+		{
+			position = Mathf.Lerp(start, target, t / duration);
+			yield return null;
+		}
+		position = target;
 	}
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// The mouse cursor's look.
+/// </summary>
 public class scr_Cursor : MonoBehaviour
 {
 	public enum CursorType
@@ -11,7 +14,10 @@ public class scr_Cursor : MonoBehaviour
 		Hidden,
 	}
 
+	public CursorType currentType;
+
 	public void SetCursor(scr_Cursor.CursorType type)
 	{
+		currentType = type;
 	}
 }

@@ -3,102 +3,214 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// UI panel registry: panels from Resources/Panels/&lt;name&gt; instantiated under uiRoot and kept by
+/// name, 3D kits from Resources/3DKits/&lt;name&gt;, the black screen and black slider, the button
+/// lock, the exit UI and the rate-me prompt.
+/// </summary>
 public class scr_PanelManager : MonoBehaviour
 {
 	public static scr_PanelManager Instance { get; private set; }
+	public GameObject uiRoot;
+	public UIPanel blackScreen;
 	public scr_BlackSlider blackSlider;
+	public float blackScreenFadeTime = 0.5f;
+	public float buttonLockTime = 0.3f;
+	public bool rateMeAvailable;
 	public bool onCardTranslation;
 	public bool onEnteringTable;
+
+	Dictionary<string, UIPanel> _Panels = new Dictionary<string, UIPanel>();
+	Dictionary<string, GameObject> _Kits = new Dictionary<string, GameObject>();
+	Coroutine _BlackScreenFade;
+	float _LockedUntil = -1;
+	System.Action _RateMeDone;
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	public bool IsBlackScreenOn { get { return blackScreen.alpha > 0; } }
+
 	public UIPanel GetOrAddPanel(string panelName)
 	{
-		return default;
+		return GetPanel(panelName) ?? AddPanel(panelName);
 	}
 
 	public UIPanel GetPanel(string panelName)
 	{
-		return default;
+		UIPanel panel;
+		if (_Panels.TryGetValue(panelName, out panel) && panel)
+			return panel;
+		return null;
 	}
 
-	public UIPanel AddPanel(string panelName, bool flag = false)
+	/// <summary>
+	/// An open panel is shown again rather than added twice. onTop puts it in front of the others.
+	/// </summary>
+	public UIPanel AddPanel(string panelName, bool onTop = false)
 	{
-		return default;
+		UIPanel panel = AddPanel(panelName, uiRoot);
+		if (panel && onTop)
+			panel.transform.SetAsLastSibling();
+		return panel;
 	}
 
 	public UIPanel AddPanel(string panelName, GameObject parent)
 	{
-		return default;
+		UIPanel panel = GetPanel(panelName);
+		if (panel)
+		{
+			panel.gameObject.SetActive(true);
+			return panel;
+		}
+
+		GameObject prefab = Resources.Load("Panels/" + panelName) as GameObject;
+		if (prefab == null)
+		{
+			Debug.LogError("No panel " + panelName);
+			return null;
+		}
+
+		GameObject go = Instantiate(prefab, parent.transform) as GameObject;
+		go.name = panelName;
+		panel = go.GetComponent<UIPanel>();
+		_Panels[panelName] = panel;
+		return panel;
 	}
 
 	public void DeletePanel(string panelName)
 	{
+		UIPanel panel = GetPanel(panelName);
+		_Panels.Remove(panelName);
+		if (panel)
+			Destroy(panel.gameObject);
 	}
 
 	public void DeleteAllPanel(bool flag)
 	{
+		foreach (string panelName in new List<string>(_Panels.Keys))
+			DeletePanel(panelName);
 	}
 
 	public void UnhidePanel(string panelName)
 	{
+		UIPanel panel = GetPanel(panelName);
+		if (panel)
+			panel.gameObject.SetActive(true);
 	}
 
 	public scr_PanelLevel GetPanelLevel()
 	{
-		return default;
+		UIPanel panel = GetPanel("Level");
+		return panel ? panel.GetComponent<scr_PanelLevel>() : null;
 	}
 
 	public GameObject Get3DKit(string kitName)
 	{
-		return default;
-	}
+		GameObject kit;
+		if (_Kits.TryGetValue(kitName, out kit) && kit)
+			return kit;
 
-	public Coroutine EnableBlackScreen(bool enable, bool flag)
-	{
-		return default;
-	}
-
-	public Coroutine EnableBlackScreen(bool enable, float duration = 0)
-	{
-		return default;
-	}
-
-	public bool LockButtons()
-	{
-		return default;
-	}
-
-	public bool CheckLock()
-	{
-		return default;
-	}
-
-	public bool DisplayRateMeIfAvailable(System.Action onDone)
-	{
-		return default;
-	}
-
-	public void HideExitUI(bool flag)
-	{
-	}
-
-	public void UnhideExitUI(bool flag)
-	{
-	}
-
-	public void HideGamePlayUIPanel(bool flag)
-	{
-	}
-
-	public void UnhideGamePlayUIPanel()
-	{
+		kit = Instantiate(Resources.Load("3DKits/" + kitName)) as GameObject;
+		kit.name = kitName;
+		_Kits[kitName] = kit;
+		return kit;
 	}
 
 	public void HideTable()
 	{
+		foreach (string kitName in new string[] { "Tower", "TowerTutorial" })
+		{
+			GameObject kit;
+			if (_Kits.TryGetValue(kitName, out kit) && kit)
+				kit.SetActive(false);
+		}
+	}
+
+	public Coroutine EnableBlackScreen(bool enable, bool instant)
+	{
+		return EnableBlackScreen(enable, instant ? 0 : blackScreenFadeTime);
+	}
+
+	/// <summary>
+	/// Fades the black screen in or out over duration unscaled seconds; a new fade replaces the
+	/// running one.
+	/// </summary>
+	public Coroutine EnableBlackScreen(bool enable, float duration = 0)
+	{
+		if (_BlackScreenFade != null)
+			StopCoroutine(_BlackScreenFade);
+		_BlackScreenFade = StartCoroutine(FadeBlackScreen(enable ? 1 : 0, duration));
+		return _BlackScreenFade;
+	}
+
+	IEnumerator FadeBlackScreen(float target, float duration)
+	{
+		float start = blackScreen.alpha;
+		for (float t = 0; t < duration; t += Time.unscaledDeltaTime)
+		{
+			blackScreen.alpha = Mathf.Lerp(start, target, t / duration);
+			yield return null;
+		}
+		blackScreen.alpha = target;
+	}
+
+	/// <summary>
+	/// Refuses while a recent click holds the lock, else takes it for buttonLockTime.
+	/// </summary>
+	public bool LockButtons()
+	{
+		if (CheckLock())
+			return false;
+		_LockedUntil = Time.unscaledTime + buttonLockTime;
+		return true;
+	}
+
+	public bool CheckLock()
+	{
+		return Time.unscaledTime < _LockedUntil;
+	}
+
+	public bool DisplayRateMeIfAvailable(System.Action onDone)
+	{
+		if (!rateMeAvailable)
+			return false;
+		rateMeAvailable = false;
+		_RateMeDone = onDone;
+		AddPanel("RateMe", true);
+		return true;
+	}
+
+	public void RateMeAnswered()
+	{
+		DeletePanel("RateMe");
+		if (_RateMeDone != null)
+			_RateMeDone();
+	}
+
+	public void HideExitUI(bool flag)
+	{
+		UIPanel exitUI = GetPanel("ExitUI");
+		if (exitUI)
+			exitUI.gameObject.SetActive(false);
+	}
+
+	public void UnhideExitUI(bool flag)
+	{
+		AddPanel("ExitUI");
+	}
+
+	public void HideGamePlayUIPanel(bool flag)
+	{
+		UIPanel level = GetPanel("Level");
+		if (level)
+			level.gameObject.SetActive(false);
+	}
+
+	public void UnhideGamePlayUIPanel()
+	{
+		UnhidePanel("Level");
 	}
 }
