@@ -6,17 +6,25 @@ using LoF;
 [System.Serializable]
 public class scr_MobilityGroup : scr_PowerGroup
 {
-	public scr_Power dmgThrough;
+	public scr_MobilityGroup()
+	{
+		powers.Add(new scr_Power { powerName = "DmgThrough" });
+	}
 
+	public scr_Power dmgThrough { get { return GetPower("DmgThrough"); } }
+
+	// The cards tutorial starts with every mobility power inactive; RefreshStatus applies it.
 	public void ResetStartingStatusForTutorial()
 	{
+		foreach (scr_Power power in powers)
+			power.startingStatus = aptitudeStateEnum.Inactive;
 	}
 
-	public void RefreshStatus(bool flag)
+	// Each power takes its starting status again; keepActive leaves active powers active.
+	public void RefreshStatus(bool keepActive)
 	{
-	}
-
-	public void SetActive(scr_Power power, bool flag1, bool flag2)
-	{
+		foreach (scr_Power power in powers)
+			if (!keepActive || !power.IsActive)
+				power.currentStatus = power.startingStatus;
 	}
 }

@@ -6,15 +6,12 @@ using LoF;
 [System.Serializable]
 public class scr_PassiveGroup : scr_PowerGroup
 {
-	public scr_Power levitation;
-	public scr_Power masterKey;
-
-	public void SetActive(scr_Power power, bool flag1, bool flag2)
+	public scr_PassiveGroup()
 	{
+		powers.Add(new scr_Power { powerName = "Levitation" });
+		powers.Add(new scr_Power { powerName = "MasterKey" });
 	}
 
-	public List<scr_Power> GetActivePower()
-	{
-		return default;
-	}
+	public scr_Power levitation { get { return GetPower("Levitation"); } }
+	public scr_Power masterKey { get { return GetPower("MasterKey"); } }
 }

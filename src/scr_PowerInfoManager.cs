@@ -6,9 +6,9 @@ using LoF;
 public class scr_PowerInfoManager : MonoBehaviour
 {
 	public static scr_PowerInfoManager instance { get; private set; }
-	public scr_PowerGroup attack;
-	public scr_PowerGroup mobility;
-	public scr_PassiveGroup passive;
+	public scr_PowerGroup attack = new scr_PowerGroup();
+	public scr_MobilityGroup mobility = new scr_MobilityGroup();
+	public scr_PassiveGroup passive = new scr_PassiveGroup();
 
 	void Awake()
 	{

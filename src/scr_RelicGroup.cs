@@ -6,9 +6,11 @@ using LoF;
 [System.Serializable]
 public class scr_RelicGroup
 {
-	public scr_Power relicSnipe;
+	public scr_Power relicSnipe = new scr_Power { powerName = "RelicSnipe" };
 
 	public void SetActive(scr_Power relic, bool active, int level)
 	{
+		relic.currentStatus = active ? aptitudeStateEnum.Active : aptitudeStateEnum.Inactive;
+		relic.level = level;
 	}
 }
