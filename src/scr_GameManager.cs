@@ -65,6 +65,13 @@ public class scr_GameManager : MonoBehaviour
 	/// </summary>
 	public void InitializePowerStatus(CharacterEnum character, System.Action onDone = null)
 	{
+		scr_PowerInfoManager powers = scr_PowerInfoManager.instance;
+		foreach (scr_PowerGroup group in new scr_PowerGroup[] { powers.attack, powers.mobility, powers.passive })
+		{
+			foreach (scr_Power power in group.powers)
+				power.currentStatus = inTutorial == InTutorialEnum.NotInTutorial ? power.startingStatus : aptitudeStateEnum.Inactive;
+		}
+
 		if (onDone != null)
 			onDone();
 	}
