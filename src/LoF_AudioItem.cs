@@ -6,9 +6,15 @@ using LoF;
 [System.Serializable]
 public class LoF_AudioItem
 {
+	// FMOD event path.
+	public string eventPath;
 	public FMOD.Studio.EventInstance eventInstance;
 
 	public void Load()
 	{
+		if (eventInstance == null || !eventInstance.isValid())
+		{
+			eventInstance = FMODUnity.RuntimeManager.CreateInstance(eventPath);
+		}
 	}
 }

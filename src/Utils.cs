@@ -8,7 +8,10 @@ namespace Norvinex.Tools
 	{
 		public static IEnumerator WaitForSecondsUnscaled(float seconds)
 		{
-			yield break;
+			for (float t = 0f; t < seconds; t += Time.unscaledDeltaTime)
+			{
+				yield return null;
+			}
 		}
 	}
 }

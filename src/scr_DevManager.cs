@@ -10,10 +10,10 @@ public class scr_DevManager : MonoBehaviour
 	public bool skipAll;
 	public bool cheatMode;
 	public bool disableMission;
-	public bool enableLoadAndSave;
+	public bool enableLoadAndSave = true;
 	public bool forceMysteryLoot;
 	public lootType mysteryRoomLoot;
-	public float debugTimeRatio;
+	public float debugTimeRatio = 1f;
 	public bool useSpecificLevel;
 	public int levelForTest;
 	public bool useSpecificRoom;

@@ -6,6 +6,7 @@ using LoF;
 public class scr_FloatingTextManager : MonoBehaviour
 {
 	public static scr_FloatingTextManager instance { get; private set; }
+	public string staticText;
 
 	void Awake()
 	{
@@ -14,5 +15,7 @@ public class scr_FloatingTextManager : MonoBehaviour
 
 	public void DisplayStaticText(string text)
 	{
+		staticText = text;
+		Debug.Log(text);
 	}
 }

@@ -12,11 +12,22 @@ public class scr_OffScreen_Indicator_Manager : MonoBehaviour
 		Instance = this;
 	}
 
+	// The indicators are this object's children.
+	void ShowIndicators(bool show)
+	{
+		foreach (Transform indicator in transform)
+		{
+			indicator.gameObject.SetActive(show);
+		}
+	}
+
 	public void Reset()
 	{
+		ShowIndicators(false);
 	}
 
 	public void ShowAll()
 	{
+		ShowIndicators(true);
 	}
 }

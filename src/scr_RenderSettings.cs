@@ -6,7 +6,7 @@ using LoF;
 public class scr_RenderSettings : MonoBehaviour
 {
 	public static scr_RenderSettings Instance { get; private set; }
-	public float lightRatioPC;
+	public float lightRatioPC = 1f;
 
 	void Awake()
 	{

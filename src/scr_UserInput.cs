@@ -7,38 +7,64 @@ public class scr_UserInput : MonoBehaviour
 {
 	public static scr_UserInput Instance { get; private set; }
 	public bool usingController;
+	// Set by PauseControllers, cleared only by ResumeControllers.
+	public bool controllersPaused;
+	public bool basicAttackSuspended;
+	public bool glyphsSuspended;
+	public bool mobilitySuspended;
+	public bool offensiveSuspended;
+	// After PauseControllers, input is ready again at this component's next Update (nothing is held here).
+	bool _InputNotReady;
+	int _PauseFrame;
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	void Update()
+	{
+		if (_InputNotReady && Time.frameCount > _PauseFrame)
+		{
+			_InputNotReady = false;
+		}
+	}
+
 	public bool GetControlsArePaused()
 	{
-		return default;
+		return _InputNotReady;
 	}
 
 	public void PauseControllers()
 	{
+		controllersPaused = true;
+		_InputNotReady = true;
+		_PauseFrame = Time.frameCount;
 	}
 
 	public void ResumeControllers()
 	{
+		controllersPaused = false;
 	}
 
+	// The second flag of the Set*Suspend methods: every caller passes false; it changes nothing.
 	public void SetBasicAttackSuspend(bool suspend, bool flag = false)
 	{
+		basicAttackSuspended = suspend;
 	}
 
 	public void SetGlyphsSuspend(bool suspend, bool flag)
 	{
+		glyphsSuspended = suspend;
 	}
 
 	public void SetMobilitySuspend(bool suspend, bool flag)
 	{
+		mobilitySuspended = suspend;
 	}
 
 	public void SetOffensiveSuspend(bool suspend, bool flag)
 	{
+		offensiveSuspended = suspend;
 	}
 }
