@@ -6,11 +6,12 @@ namespace LoF
 {
 	public static class MyExtensions
 	{
-		// t is clamped to 0..1; FakeSqrt eases out like a square root, with no infinite slope at 0.
+		// t is clamped to 0..1. FakeSqrt is the square whose root the video fades seed t with
+		// (t = Sqrt(alpha)), so a fade resumes from the alpha it had.
 		public static float Get(CurveType curve, float t)
 		{
 			t = Mathf.Clamp01(t);
-			return curve == CurveType.FakeSqrt ? t * (2f - t) : t;
+			return curve == CurveType.FakeSqrt ? t * t : t;
 		}
 	}
 }

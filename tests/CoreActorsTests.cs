@@ -56,7 +56,7 @@ public class CoreActorsTests
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
-	[Fact(Skip = "needs the real scr_ResourceManager (CORE-DATA): unskip after the Core managers merge")]
+	[Fact]
 	public void AvatarKeysAreTheKeyResource()
 	{
 		Engine.Reset();

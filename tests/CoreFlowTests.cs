@@ -8,6 +8,8 @@ public class CoreFlowTests
 	public void PanelsAreKeptByNameUnderTheUIRoot()
 	{
 		GameHost.Start();
+		Engine.Step(3);
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 		scr_PanelManager panels = scr_PanelManager.Instance;
 
 		UIPanel panel = panels.AddPanel("TestPanel");
