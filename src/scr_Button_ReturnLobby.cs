@@ -5,7 +5,16 @@ using LoF;
 
 public class scr_Button_ReturnLobby : MonoBehaviour
 {
+	// The button itself, shown once a boss rune has been found.
+	public GameObject button;
+
+	void OnEnable()
+	{
+		ForceCheckActivation();
+	}
+
 	public void ForceCheckActivation()
 	{
+		button.SetActive(scr_GameManager.bossRuneFound > 0);
 	}
 }

@@ -1,0 +1,179 @@
+using System.Collections.Generic;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class CardTableTests
+{
+	static void StartLevel(int rooms)
+	{
+		GameHost.Start();
+		Engine.Logs.Clear(); // the managers' own start-up logs are not the table's
+		scr_GameManager.levelIndex = 1;
+		List<scr_RoomConfig> configs = new List<scr_RoomConfig>();
+		for (int i = 0; i < rooms; i++)
+			configs.Add(new scr_RoomConfig(i) { roomType = LoF.roomTypeEnum.Combat });
+		scr_ResourceManager.Instance.currentLevel = new scr_Level { roomConfigList = configs };
+	}
+
+	// The card stage's table: a level of 12 rooms, the tutorial manager skipping to the cards.
+	static scr_CardTableForTuto TutorialTable()
+	{
+		StartLevel(12);
+		scr_GameManager.Instance.inTutorial = LoF.InTutorialEnum.CardsTutorial;
+		new GameObject("TutorialManager").AddComponent<scr_TutorialManager>().SetSkipToCardTuto();
+		scr_CardTableForTuto table = scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>();
+		scr_ResourceManager.Instance.currentLevel.cardTable = table;
+		Engine.Step();
+		return table;
+	}
+
+	static scr_GlyphKey GlyphKey()
+	{
+		GameObject go = new GameObject("GlyphKey");
+		go.SetActive(false);
+		scr_GlyphKey key = go.AddComponent<scr_GlyphKey>();
+		key.countLabel = go.AddComponent<UILabel>();
+		key.alpha = go.AddComponent<TweenAlpha>();
+		key.alpha.from = 0f;
+		key.alpha.enabled = false;
+		go.SetActive(true);
+		scr_ResourceManager.Instance.currentLevel.cardTable = scr_PanelManager.Instance.Get3DKit("Tower").GetComponent<scr_CardTable>();
+		return key;
+	}
+
+	[Fact]
+	public void TutorialTableDealsEachRangeOnceInRemappedOrder()
+	{
+		scr_CardTableForTuto table = TutorialTable();
+		scr_PanelManager.Instance.onEnteringTable = true;
+		table.Init(3);
+		Assert.Equal(12, table.cards.Count);
+		Assert.All(table.cards, c => Assert.False(c.gameObject.activeSelf));
+		Assert.Single(table.cards, c => c.config.containPower);
+
+		List<int> dealt = new List<int>();
+		foreach (int[] range in new[] { new[] { 0, 1 }, new[] { 1, 3 }, new[] { 3, 8 } })
+		{
+			table.StartCoroutine(table.DistributeCardsCo(range[0], range[1]));
+			for (int frame = 0; frame < 120; frame++)
+			{
+				dealt.AddRange(Enumerable.Range(0, 12).Where(i => table.cards[i].gameObject.activeSelf && !dealt.Contains(i)));
+				Engine.Step();
+			}
+		}
+
+		Assert.Equal(new[] { 0, 1, 2, 6, 4, 3, 5, 7 }, dealt);
+		for (int i = 0; i < 8; i++)
+			Assert.Equal(table.GetCardSlot(i), table.cards[i].tr.localPosition);
+		Assert.True(table.arrayBuilt);
+		Assert.False(scr_PanelManager.Instance.onEnteringTable);
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void ShufflerDressesItsCardsThenPlaysOnce()
+	{
+		StartLevel(4);
+		scr_CardTable table = scr_PanelManager.Instance.Get3DKit("Tower").GetComponent<scr_CardTable>();
+		Engine.Step();
+		scr_Shuffler shuffler = table.shuffler.GetComponent<scr_Shuffler>();
+		Assert.Equal(0f, shuffler.animator.speed);
+		Assert.Equal(new Vector3(3.5f, 3.5f, 1f), shuffler.scaler.transform.localScale);
+
+		// In the lobby state the colour is the next level's; a skull's difficulty bounds the chest.
+		string colour = "_" + (LoF.colorType)2;
+		Dictionary<string, string[]> chests = new Dictionary<string, string[]>
+		{
+			{ "Other_SkullEasy", new[] { "Main_NoChest", "Main_SmallChest" } },
+			{ "Other_SkullMedium", new[] { "Main_SmallChest", "Main_MediumChest" } },
+			{ "Other_SkullHard", new[] { "Main_MediumChest", "Main_BigChest" } },
+		};
+		string[] Names(scr_ShuffleCard card) => card.recto.materials.Concat(card.verso.materials).Select(m => m.mainTexture.name).ToArray();
+		Assert.Equal(new[] { "Background" + colour, "Main_Challenge_Standard", "Empty", "Verso" + colour }, Names(shuffler.cards[2]));
+		string[] boss = Names(shuffler.cards[0]);
+		Assert.Contains(boss[1], chests["Other_SkullMedium"]);
+		Assert.Equal(new[] { "Background" + colour, "Other_SkullBoss", "Verso" + colour }, new[] { boss[0], boss[2], boss[3] });
+		string[] other = Names(shuffler.cards[1]);
+		Assert.Contains(other[1], chests[other[2]]);
+
+		table.Init(2);
+		Assert.Equal(1f, shuffler.animator.speed);
+		Engine.Step(11);
+		Assert.False(shuffler.fx.activeSelf);
+		Engine.Step(2);
+		Assert.True(shuffler.fx.activeSelf);
+		Engine.Step(12);
+		Assert.Same(table.transform, shuffler.fx.transform.parent);
+		table.shuffler.SendMessage("EndAnim");
+		Assert.False(table.shuffler.activeSelf);
+		Assert.False(shuffler.fx.activeSelf);
+		Engine.Step(120);
+		Assert.True(table.arrayBuilt);
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void DevSkipHidesTheShuffle()
+	{
+		scr_CardTableForTuto table = TutorialTable();
+		scr_DevManager.Instance.Skip = true;
+		table.Init(3);
+		Assert.False(table.shuffler.activeSelf);
+		Assert.Equal(0f, table.shuffler.GetComponent<scr_Shuffler>().animator.speed);
+	}
+
+	[Fact]
+	public void OnlyTheFirstDealWaitsForTheShuffle()
+	{
+		scr_CardTableForTuto table = TutorialTable();
+		table.Init(3);
+		table.StartCoroutine(table.DistributeCardsCo(0, 1));
+		Engine.Step(85);
+		Assert.False(table.cards[0].gameObject.activeSelf);
+		Engine.Step(10);
+		Assert.True(table.cards[0].gameObject.activeSelf);
+		table.StartCoroutine(table.DistributeCardsCo(1, 3));
+		Assert.True(table.cards[1].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void GlyphKeyShowsTheCountAndFadesWithIt()
+	{
+		StartLevel(0);
+		scr_GlyphKey key = GlyphKey();
+		scr_ExtraCardDeck deck = scr_ResourceManager.Instance.currentLevel.cardTable.extraCardDeck;
+		Engine.Step();
+		scr_GOList.Instance.avatar.glyphKey = 2;
+		Engine.Step(70);
+		Assert.Equal("x2", key.countLabel.text);
+		Assert.Equal(1f, key.countLabel.alpha);
+		Assert.True(deck.animator.GetBool("Show") && deck.animator.GetBool("Interest"));
+
+		scr_GOList.Instance.avatar.glyphKey = 0;
+		Engine.Step(70);
+		Assert.Equal("x0", key.countLabel.text);
+		Assert.Equal(0f, key.countLabel.alpha);
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void GlyphKeyStaysHiddenWhileTheExtraDeckIsHidden()
+	{
+		StartLevel(0);
+		scr_GlyphKey key = GlyphKey();
+		scr_ExtraCardDeck deck = scr_ResourceManager.Instance.currentLevel.cardTable.extraCardDeck;
+		deck.DeckShowChanged(false);
+		scr_GOList.Instance.avatar.glyphKey = 1;
+		Engine.Step(70);
+		Assert.Equal("x1", key.countLabel.text);
+		Assert.Equal(0f, key.countLabel.alpha);
+
+		// Shown again, the deck brings the key back, without the effect of the change missed meanwhile.
+		deck.DeckShowChanged(true);
+		Engine.Step(70);
+		Assert.Equal(1f, key.countLabel.alpha);
+		Assert.False(deck.animator.GetBool("Interest"));
+	}
+}
