@@ -9,7 +9,7 @@ public class CardTableTests
 	static void StartLevel(int rooms)
 	{
 		GameHost.Start();
-		Engine.Logs.Clear(); // the managers' own start-up logs are not the table's
+		Engine.Logs.Clear(); // the managers' own start-up logs (scr_VideoManager has no black panel yet) are not the table's
 		scr_GameManager.levelIndex = 1;
 		List<scr_RoomConfig> configs = new List<scr_RoomConfig>();
 		for (int i = 0; i < rooms; i++)
@@ -100,6 +100,7 @@ public class CardTableTests
 
 		table.Init(2);
 		Assert.Equal(1f, shuffler.animator.speed);
+		Assert.Contains(LoF_AudioManager.Instance.uiSFX.cardShuffle, LoF_AudioUtilities.currentSounds);
 		Engine.Step(11);
 		Assert.False(shuffler.fx.activeSelf);
 		Engine.Step(2);
