@@ -9,7 +9,6 @@ public class CardTableTests
 	static void StartLevel(int rooms)
 	{
 		GameHost.Start();
-		Engine.Logs.Clear(); // the managers' own start-up logs (scr_VideoManager has no black panel yet) are not the table's
 		scr_GameManager.levelIndex = 1;
 		List<scr_RoomConfig> configs = new List<scr_RoomConfig>();
 		for (int i = 0; i < rooms; i++)
