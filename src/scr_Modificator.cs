@@ -3,25 +3,43 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// A room modifier: PreInit when the room's enemies are loaded, Init on the avatar's arrival, then
+/// ticked by its room until the fight ends (EndCombat); End when the room is left. Each kind undoes
+/// its effect in EndCombat, which End runs too for a room left before its fight ended.
+/// </summary>
 public class scr_Modificator
 {
-	public void PreInit(scr_Room room)
+	protected bool started;
+
+	public virtual void PreInit(scr_Room room)
 	{
 	}
 
-	public void Init(scr_Room room)
+	public virtual void Init(scr_Room room)
 	{
+		started = true;
 	}
 
-	public void Update()
+	public virtual void Update()
 	{
 	}
 
 	public void EndCombat()
 	{
+		if (started)
+		{
+			started = false;
+			Stop();
+		}
+	}
+
+	protected virtual void Stop()
+	{
 	}
 
 	public void End()
 	{
+		EndCombat();
 	}
 }
