@@ -8,7 +8,10 @@ public class scr_Achievement
 {
 	public scr_Unlock unlockable1;
 
+	// Applies what completing the achievement unlocks.
 	public void ProcessUnlocks()
 	{
+		if (unlockable1)
+			unlockable1.Process(true);
 	}
 }
