@@ -41,6 +41,8 @@ public class RoomGeneratorTests
 		scr_RoomConfig shop = new scr_RoomConfig(2) { roomType = roomTypeEnum.Shop };
 		List<scr_RoomConfig> configs = new List<scr_RoomConfig> { Combat(0, combatType.Easy), Combat(1, combatType.Easy), shop };
 
+		scr_RenderSettings.Instance.lightRatioPC = 1.5f;
+
 		generator.Init(configs);
 
 		List<scr_Room> rooms = scr_GOList.Instance.rooms;
@@ -54,12 +56,11 @@ public class RoomGeneratorTests
 		Assert.Equal("Shop", shop.roomTemplateIndex);
 		Assert.Null(shop.nmeConfig);
 
-		float ratio = scr_RenderSettings.Instance.lightRatioPC;
 		foreach (scr_Room room in rooms)
 		{
 			Assert.False(room.gameObject.activeSelf);
 			Assert.Single(room._SceneryToLoads);
-			Assert.Equal(new[] { 1f * ratio, 1.5f * ratio }, room.lights.Select(l => l.intensity));
+			Assert.Equal(new[] { 1.5f, 2.25f }, room.lights.Select(l => l.intensity));
 			Renderer[] spawners = room.GetComponentsInChildren<Renderer>(true).Where(r => r.name.StartsWith("mdl_Spawner_") || r.name == "characterSpawner").ToArray();
 			Assert.Equal(room == rooms[2] ? 2 : 1, spawners.Length);
 			Assert.All(spawners, r => Assert.False(r.enabled));
