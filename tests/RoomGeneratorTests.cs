@@ -7,11 +7,10 @@ using Xunit;
 
 public class RoomGeneratorTests
 {
-	// The level start's part: managers up, level 1 running; the log then holds the generator's lines only.
+	// The level start's part: managers up, level 1 running.
 	static scr_RoomGenerator Start()
 	{
 		GameHost.Start();
-		Engine.Logs.Clear();
 		scr_GameManager.levelIndex = 1;
 		scr_GameManager.falseLevelIndex = 1;
 		return new scr_RoomGenerator();
