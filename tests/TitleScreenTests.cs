@@ -1,4 +1,3 @@
-using System;
 using StandIn;
 using UnityEngine;
 using LoF;
@@ -30,12 +29,10 @@ public class TitleScreenTests
 		UICamera.Notify(Card(character).gameObject, "OnClick", null);
 	}
 
-	// Errors of the panels other issues give (StartTutoLoading, issue 5; Level, issue 12) are let
-	// through until they land: drop each then.
+	// The Level panel (issue 12) that the lobby opens is let through until it lands: drop this then.
 	static void AssertRanClean()
 	{
-		string[] awaited = { "No panel StartTutoLoading", "No panel Level" };
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error") && !Array.Exists(awaited, a => l.Contains(a)));
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error") && l != "Error: No panel Level");
 	}
 
 	[Fact]
@@ -62,7 +59,7 @@ public class TitleScreenTests
 		Assert.True(scr_UserInput.Instance.controllersPaused);
 		Assert.Same(audio.tutorialMusics[0], audio.currentMusic);
 		Assert.Null(Panel("3DCards_CharacterSelection"));
-		Assert.True(Panel("StartTutoLoading") || Engine.Logs.Contains("Error: No panel StartTutoLoading"));
+		Assert.NotNull(Panel("StartTutoLoading"));
 		AssertRanClean();
 	}
 
