@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// The tutorial HUD: adjust-controls and exit buttons, the blinking glyph and mobility squares,
+/// the helper hands and particles (the live glyph helper instances are the manager's to create),
+/// and the key FX of the card stage.
+/// </summary>
 public class scr_PanelTutorial : MonoBehaviour
 {
 	public GameObject adjustControlsButton;
@@ -27,16 +32,27 @@ public class scr_PanelTutorial : MonoBehaviour
 	public Transform glyphFX_B_Dummy;
 	public Transform tapTarget_B_Dummy;
 	public Transform glyphHead_Dummy;
+	public GameObject keyFX_Prefab;
+	public Transform keyFX_Dummy;
+	GameObject m_KeyFX;
 
 	public void SetCanBlink_GlyphsSquare(bool canBlink)
 	{
+		_CanBlinkGlyphSquare = canBlink;
 	}
 
 	public void SetCanBlink_MobilitySquare(bool canBlink)
 	{
+		_CanBlinkMobilitySquare = canBlink;
 	}
 
+	// One key FX at its dummy: a new one replaces the last.
 	public void CreateKeyFX()
 	{
+		if (m_KeyFX != null)
+			Destroy(m_KeyFX);
+
+		m_KeyFX = Instantiate(keyFX_Prefab, keyFX_Dummy.position, keyFX_Prefab.transform.rotation) as GameObject;
+		m_KeyFX.transform.parent = keyFX_Dummy;
 	}
 }
