@@ -105,7 +105,7 @@ public class ControlsTutorialTests
 		Assert.Equal(new Vector3(6, 0, 40), zones[1].transform.position);
 		List<AggroedNME> second = zones[1].GetComponent<scr_AggroCylinder>().nmeListToSpawn;
 		Assert.Equal(2, second.Count);
-		Assert.Equal("nme_TutoGrunt", second[1].nameForLoading);
+		Assert.Equal("nme_Grunt", second[1].nameForLoading);
 		Assert.Equal(new Vector3(-1, 0, 0), second[1].position);
 		Assert.Equal("2", panels.GetPanel("Level").transform.Find("aggroInfo/aggroLabel").GetComponent<UILabel>().text);
 		Assert.Empty(nmes);
