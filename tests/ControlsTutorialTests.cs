@@ -37,6 +37,9 @@ public class ControlsTutorialTests
 		scr_PanelManager panels = scr_PanelManager.Instance;
 		scr_UserInput input = scr_UserInput.Instance;
 		ControlsPrefManager.Instance.stickSize = 2;
+		scr_TitleScreen.GotoTutorial();
+		while (!Engine.LoadedScenes.Contains("Tutorial"))
+			Engine.Step();
 		Object.Instantiate(Resources.Load("Tutorial"));
 		scr_TutorialManager manager = scr_TutorialManager.Instance;
 		Engine.Step(2);
@@ -47,10 +50,11 @@ public class ControlsTutorialTests
 		Assert.True(input.basicAttackSuspended && input.controllersPaused);
 		Assert.True(scr_GOList.Instance.GetController("LeftController").GetComponent<ControllerScript>().Hidden);
 
-		Engine.Step(120);
+		// The loading panel's tap lets the stage start.
+		Engine.Step(150);
 		Assert.Equal(InTutorialEnum.NotInTutorial, scr_GameManager.Instance.inTutorial);
-		manager.canStartControlsTutorial = true;
-		Engine.Step();
+		Click(panels.GetPanel("StartTutoLoading"), "mainPanel/waitForTapPanel/continueButton");
+		Engine.Step(32);
 
 		Assert.Equal(InTutorialEnum.ControlsTutorial, scr_GameManager.Instance.inTutorial);
 		Assert.Equal(1f, ControlsPrefManager.Instance.stickSize);
@@ -68,6 +72,7 @@ public class ControlsTutorialTests
 		Assert.Equal(0f, Time.timeScale);
 		Click(phase1, "explanation/continueButton");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.False(scr_GOList.Instance.avatar.GetOnPauseControls());
 		Assert.True(phase1.transform.Find("helpButton").gameObject.activeSelf);
 
 		manager.AddTimedInput(Time.time);
