@@ -3,9 +3,23 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
+/// <summary>
+/// The cards tutorial's prices and table. Room IDs follow
+/// scr_TutorialManager.GetCompletedStatus_CardsTutorialRoom, which maps them back to the cards.
+/// </summary>
 [System.Serializable]
 public class scr_CardTutoData
 {
-	public int jumpPrice;
-	public List<ShopItem> shopItems;
+	public int jumpPrice = 50;
+	public List<ShopItem> shopItems = new List<ShopItem> { new ShopItem { price = 30 }, new ShopItem { price = 20 } };
+	public List<roomTypeEnum> roomTypes = new List<roomTypeEnum>
+	{
+		roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat,
+		roomTypeEnum.Combat, roomTypeEnum.Shop, roomTypeEnum.Upgrade, roomTypeEnum.Combat,
+		roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat,
+	};
+	public List<int> roomIDs = new List<int> { 0, 1, 3, 4, 5, 6, 7, 9, 13, 11, 12, 14 };
+	// Opened with the key bought in the shop.
+	public int lockedCard = 4;
+	public int bossRuneCard = 7;
 }
