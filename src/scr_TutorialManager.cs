@@ -490,7 +490,7 @@ public class scr_TutorialManager : MonoBehaviour
 
         // The loading panel is removed only after the start signal, so it covers everything set up
         // above.
-        scr_PanelManager.Instance.DeletePanel("TutoLoading");
+        scr_PanelManager.Instance.DeletePanel("StartTutoLoading");
 
         scr_PanelManager.Instance.EnableBlackScreen(false, 1f);
         

@@ -29,10 +29,9 @@ public class TitleScreenTests
 		UICamera.Notify(Card(character).gameObject, "OnClick", null);
 	}
 
-	// The Level panel (issue 12) that the lobby opens is let through until it lands: drop this then.
 	static void AssertRanClean()
 	{
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error") && l != "Error: No panel Level");
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
 	[Fact]
