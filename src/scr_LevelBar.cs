@@ -42,14 +42,14 @@ public class scr_LevelBar : MonoBehaviour
 	{
 		scr_Player player = scr_Player.Instance;
 		int target = ShownMissions();
-		int level = LevelOf(currentMissionCount);
+		int level = scr_Player.Instance.LevelOf(currentMissionCount);
 		while (currentMissionCount < target)
 		{
 			yield return Wait(missionStepTime);
 			currentMissionCount++;
 			missionCountLabel.text = currentMissionCount.ToString();
 
-			for (; level < LevelOf(currentMissionCount); level++)
+			for (; level < scr_Player.Instance.LevelOf(currentMissionCount); level++)
 			{
 				scr_Unlock reward = level < player.rewards.Count ? player.rewards[level] : null;
 				if (reward == null)
@@ -82,15 +82,5 @@ public class scr_LevelBar : MonoBehaviour
 	static int ShownMissions()
 	{
 		return scr_StatsManager.Instance.missions.FindAll(m => m.shown).Count;
-	}
-
-	// The level that a count of missions makes, by the player's missions-per-level table.
-	static int LevelOf(int missionCount)
-	{
-		int[] table = scr_Player.Instance.missionsPerLevel;
-		int level = 0;
-		while (level < table.Length && missionCount >= table[level])
-			missionCount -= table[level++];
-		return level;
 	}
 }

@@ -83,7 +83,8 @@ public class scr_Player : MonoBehaviour
 		return scr_StatsManager.Instance.missions.FindAll(match).Count;
 	}
 
-	int LevelOf(int missionCount)
+	// The level that a count of missions makes.
+	public int LevelOf(int missionCount)
 	{
 		int level = 0;
 		while (level < missionsPerLevel.Length && missionCount >= missionsPerLevel[level])
