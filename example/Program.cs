@@ -29,6 +29,17 @@ static class Program
 			Engine.Step();
 		Engine.Step(5);
 		Print("After the pick");
+		Console.WriteLine("Path taken: " + Path());
+	}
+
+	static string Path()
+	{
+		scr_PanelManager panels = scr_PanelManager.Instance;
+		if (scr_GameManager.Instance.currentGameState is scr_Lobby)
+			return "lobby";
+		if (panels.GetPanel("StartTutoLoading"))
+			return "tutorial";
+		return panels.GetPanel("CharacterSelection") ? "character selection" : "none";
 	}
 
 	static void Print(string title)
