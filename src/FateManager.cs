@@ -6,6 +6,8 @@ using LoF;
 public class FateManager : MonoBehaviour
 {
 	public static FateManager Instance { get; private set; }
+	// One background video record per character.
+	public List<FateData> backgrounds;
 
 	void Awake()
 	{
@@ -14,6 +16,6 @@ public class FateManager : MonoBehaviour
 
 	public FateData GetCharacterBackground(CharacterEnum character)
 	{
-		return default;
+		return backgrounds.Find(b => b.character == character);
 	}
 }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
-[System.Serializable]
-public class LoF_SubtitleLine
+// One subtitle line: its text key, shown from posTimeline to deathTimeline (ms into the cinematic).
+public class LoF_SubtitleLine : MonoBehaviour
 {
 	public int posTimeline;
 	public int deathTimeline;

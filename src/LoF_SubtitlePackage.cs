@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using LoF;
 
-[System.Serializable]
-public class LoF_SubtitlePackage
+// The subtitles of one cinematic: an object of the subtitle manager's package list.
+public class LoF_SubtitlePackage : MonoBehaviour
 {
 	public Cinematics cinematicID;
+	// In show order.
 	public List<LoF_SubtitleLine> lines;
 }

@@ -12,8 +12,11 @@ public class scr_FateVideoManager : MonoBehaviour
 		Instance = this;
 	}
 
+	// After delay, plays the video (skippable); onEnd runs when it ends and stays registered until it removes itself.
 	public IEnumerator PlayFate(int videoIndex, float delay, System.Action onEnd)
 	{
-		yield break;
+		yield return new WaitForSeconds(delay);
+		scr_VideoManager.Instance.Add_EndVideo_DelegateAction(onEnd);
+		scr_VideoManager.Instance.PlayVideoByindex(true, videoIndex);
 	}
 }

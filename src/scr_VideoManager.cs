@@ -295,6 +295,11 @@ public class scr_VideoManager : MonoBehaviour
     /// <param name="idx"></param>
     public void PlayVideoByindex(bool enableSkipButton, int idx)
     {
+        if (videoNames.Count <= idx)
+        {
+            Debug.LogError("Trying to play inexistant video : " + idx);
+            return;
+        }
         _CurrentlyPlayingIndex = idx;
         // The GameObject must be active before StartCoroutine, since non-intro managers deactivate
         // themselves in Start.
