@@ -20,9 +20,11 @@ public class LoF_AudioManager : MonoBehaviour
 		LoF_AudioUtilities.currentSounds.Clear();
 	}
 
+	// Plays from the start, also an item left paused when it was stopped (a skipped cinematic).
 	static void Launch(LoF_AudioItem item)
 	{
 		item.Load();
+		item.eventInstance.setPaused(false);
 		item.eventInstance.start();
 	}
 

@@ -151,6 +151,14 @@ public class VideoTests
 		Assert.True(_Lobby.activeSelf);
 		Assert.False(scr_SaveManager.instance.GetBool("Aeon1", false));
 		Assert.Equal(0, Stat("FateViewed_Aeon"));
+
+		// Replayed, its narration (paused when skipped) runs again, and the natural end is recorded.
+		vm.PlayVideoByindex(true, 4);
+		Engine.Step(30);
+		Assert.True(LoF_AudioManager.Instance.GetCurrentNarrativeTimePos() > 0);
+		Engine.Step(150);
+		Assert.Equal(2, _Ended);
+		Assert.Equal(1, Stat("FateViewed_Aeon"));
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
