@@ -128,9 +128,14 @@ public class CardsTutorialTests
 	}
 
 	[Fact]
-	public void MisclicksPopTheFailsafeOnceAtTheThreshold()
+	public void FailsafesPopAfterMisclicksAndForAShopVisitWithoutKey()
 	{
-		StartStage(Saved(0, 1));
+		JSONObject saved = Saved(0, 1);
+		saved.Add("WentInShop", true);
+		StartStage(saved);
+		Assert.Same(Panel("Tuto").transform, Panel("Tutorial_SummonKey").transform.parent);
+		Assert.Contains("TutorialFailsafeTrigger CardTuto-KeyShop", scr_Analytic.Instance.events);
+
 		_Manager.AddFalseClick();
 		_Manager.AddFalseClick();
 		scr_PanelManager.Instance.onCardTranslation = true;
