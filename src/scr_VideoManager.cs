@@ -295,6 +295,7 @@ public class scr_VideoManager : MonoBehaviour
     /// <param name="idx"></param>
     public void PlayVideoByindex(bool enableSkipButton, int idx)
     {
+        // Out-of-range indices log an error and play nothing, before anything is prepared.
         if (videoNames.Count <= idx)
         {
             Debug.LogError("Trying to play inexistant video : " + idx);
@@ -389,16 +390,10 @@ public class scr_VideoManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks the index against videoNames before playing; out-of-range indices log an error and
-    /// play nothing.
+    /// The index was checked against videoNames by PlayVideoByindex.
     /// </summary>
     void PlayVideo(int idx)
     {
-        if (videoNames.Count <= idx)
-        {
-            Debug.LogError("Trying to play inexistant video : " + idx);
-            return;
-        }
         player.PlayVideo(videoNames[idx]);
         // The video index is cast straight to Cinematics, so videoNames must follow the enum's
         // order for the right narration and subtitles to play.
