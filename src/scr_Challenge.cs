@@ -23,7 +23,7 @@ public class scr_Challenge
 
 	public void Update()
 	{
-		if (room != null && !ended)
+		if (room != null)
 		{
 			Tick();
 		}
