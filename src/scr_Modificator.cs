@@ -6,7 +6,8 @@ using LoF;
 /// <summary>
 /// A room modifier: PreInit when the room's enemies are loaded, Init on the avatar's arrival, then
 /// ticked by its room until the fight ends (EndCombat); End when the room is left. Each kind undoes
-/// its effect in EndCombat, which End runs too for a room left before its fight ended.
+/// its effect in Stop, which EndCombat runs once after Init (End runs it too for a room left before
+/// its fight ended).
 /// </summary>
 public class scr_Modificator
 {
