@@ -59,7 +59,7 @@ public class scr_EnemyManager : MonoBehaviour
 		string line;
 		while ((line = reader.ReadLine()) != null && line != "* End of Topology")
 		{
-			if (line.StartsWith("*") || line.StartsWith("spw_Avatar") || line.Trim().Length == 0)
+			if (line.StartsWith("*") || line.StartsWith("spw_Avatar"))
 			{
 				continue;
 			}
