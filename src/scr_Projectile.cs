@@ -17,14 +17,12 @@ public class scr_Projectile : MonoBehaviour
 
 	void OnEnable()
 	{
-		if (!scr_GOList.Instance.projectiles.Contains(this))
-			scr_GOList.Instance.projectiles.Add(this);
+		scr_GOList.Instance.projectiles.Add(this);
 	}
 
 	void OnDisable()
 	{
-		if (scr_GOList.Instance != null)
-			scr_GOList.Instance.projectiles.Remove(this);
+		scr_GOList.Instance.projectiles.Remove(this);
 	}
 
 	void Update()
