@@ -28,7 +28,7 @@ public class scr_DataManager : MonoBehaviour
 	{
 		_TutorialPopulation = true;
 		scr_Level level = scr_ResourceManager.Instance.currentLevel;
-		if (level == null || level.roomConfigList == null || level.roomConfigList.Count < cardTutoData.roomTypes.Count)
+		if (level == null)
 		{
 			PopulateTable();
 			return;
