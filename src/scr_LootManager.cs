@@ -64,11 +64,12 @@ public class scr_LootManager : MonoBehaviour
 
 	public void SpawnLoot(lootType type, Vector3 position, int value, int popForce, bool pop, bool save)
 	{
-		scr_Loot loot = Spawn("loot" + type, position).GetComponent<scr_Loot>();
+		string prefab = "loot" + type;
+		scr_Loot loot = Spawn(prefab, position).GetComponent<scr_Loot>();
 		loot.lootType = type;
 		loot.Amount = value;
 		loot.save = save;
-		loot.objectName = "loot" + type;
+		loot.objectName = prefab;
 	}
 
 	GameObject Spawn(string prefab, Vector3 position)
