@@ -5,7 +5,8 @@ using LoF;
 
 /// <summary>
 /// The cards tutorial's prices and table. Room IDs follow
-/// scr_TutorialManager.GetCompletedStatus_CardsTutorialRoom, which maps them back to the cards.
+/// scr_TutorialManager.GetCompletedStatus_CardsTutorialRoom, which maps them back to cards 0 to 10;
+/// no ID maps to card 11 (its 14 maps to slot 12), and nothing asks for that card's status.
 /// </summary>
 [System.Serializable]
 public class scr_CardTutoData
