@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Norvinex.Tools;
 
 // The level circle: the count of missions shown to the player, counted up on the results screen
 // with a popup for the reward of each level gained.
@@ -45,7 +46,7 @@ public class scr_LevelBar : MonoBehaviour
 		int level = scr_Player.Instance.LevelOf(currentMissionCount);
 		while (currentMissionCount < target)
 		{
-			yield return Wait(missionStepTime);
+			yield return Utils.WaitForSecondsUnscaled(missionStepTime);
 			currentMissionCount++;
 			missionCountLabel.text = currentMissionCount.ToString();
 
@@ -58,9 +59,9 @@ public class scr_LevelBar : MonoBehaviour
 				popup.SetRewardDetails(transform, Localization.Get("Unlock_" + reward.TypeName + "_" + reward.selectedIndex + "_Name"),
 					Localization.Get("ResultScreen_UnlockTitleReward"), _Screen.missionZone.rewardsAtlas, reward.TypeName);
 				popup.RevealNewRewards();
-				yield return Wait(popup.totalPopupTime);
+				yield return Utils.WaitForSecondsUnscaled(popup.totalPopupTime);
 				popup.HideLastReward();
-				yield return Wait(lvlUpAfterDelay);
+				yield return Utils.WaitForSecondsUnscaled(lvlUpAfterDelay);
 			}
 		}
 		_Screen.PopRewardLabel();
@@ -71,12 +72,6 @@ public class scr_LevelBar : MonoBehaviour
 	public void HideOverdraw()
 	{
 		overdraw.SetActive(false);
-	}
-
-	IEnumerator Wait(float seconds)
-	{
-		for (float t = 0; t < seconds; t += Time.unscaledDeltaTime)
-			yield return null;
 	}
 
 	static int ShownMissions()
