@@ -26,7 +26,7 @@ public class scr_LevelBar : MonoBehaviour
 	// Shows the missions counted so far, at once; the player's missions serve every character.
 	public void SwitchCharacter(CharacterEnum character, bool animate)
 	{
-		currentMissionCount = ShownMissions();
+		currentMissionCount = scr_Player.Instance.CountMissions(m => m.shown);
 		missionCountLabel.text = currentMissionCount.ToString();
 	}
 
@@ -42,15 +42,15 @@ public class scr_LevelBar : MonoBehaviour
 	IEnumerator RevealRoutine(scr_LevelPopup popup)
 	{
 		scr_Player player = scr_Player.Instance;
-		int target = ShownMissions();
-		int level = scr_Player.Instance.LevelOf(currentMissionCount);
+		int target = player.CountMissions(m => m.shown);
+		int level = player.LevelOf(currentMissionCount);
 		while (currentMissionCount < target)
 		{
 			yield return Utils.WaitForSecondsUnscaled(missionStepTime);
 			currentMissionCount++;
 			missionCountLabel.text = currentMissionCount.ToString();
 
-			for (; level < scr_Player.Instance.LevelOf(currentMissionCount); level++)
+			for (; level < player.LevelOf(currentMissionCount); level++)
 			{
 				scr_Unlock reward = level < player.rewards.Count ? player.rewards[level] : null;
 				if (reward == null)
@@ -72,10 +72,5 @@ public class scr_LevelBar : MonoBehaviour
 	public void HideOverdraw()
 	{
 		overdraw.SetActive(false);
-	}
-
-	static int ShownMissions()
-	{
-		return scr_StatsManager.Instance.missions.FindAll(m => m.shown).Count;
 	}
 }

@@ -78,7 +78,7 @@ public class scr_Player : MonoBehaviour
 		scr_GOList.Instance.GetCurrentAvatarScript().gameObject.SetActive(enable);
 	}
 
-	int CountMissions(System.Predicate<scr_Mission> match)
+	public int CountMissions(System.Predicate<scr_Mission> match)
 	{
 		return scr_StatsManager.Instance.missions.FindAll(match).Count;
 	}
