@@ -96,9 +96,14 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void UnhidePanel(string panelName)
 	{
+		ShowPanel(panelName, true);
+	}
+
+	void ShowPanel(string panelName, bool show)
+	{
 		UIPanel panel = GetPanel(panelName);
 		if (panel)
-			panel.gameObject.SetActive(true);
+			panel.gameObject.SetActive(show);
 	}
 
 	public scr_PanelLevel GetPanelLevel()
@@ -192,9 +197,7 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void HideExitUI(bool flag)
 	{
-		UIPanel exitUI = GetPanel("ExitUI");
-		if (exitUI)
-			exitUI.gameObject.SetActive(false);
+		ShowPanel("ExitUI", false);
 	}
 
 	public void UnhideExitUI(bool flag)
@@ -204,13 +207,11 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void HideGamePlayUIPanel(bool flag)
 	{
-		UIPanel level = GetPanel("Level");
-		if (level)
-			level.gameObject.SetActive(false);
+		ShowPanel("Level", false);
 	}
 
 	public void UnhideGamePlayUIPanel()
 	{
-		UnhidePanel("Level");
+		ShowPanel("Level", true);
 	}
 }
