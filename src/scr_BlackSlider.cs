@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Norvinex.Tools;
 
 /// <summary>
 /// A black curtain that slides in and out over slideTime unscaled seconds; position is 1 when
@@ -36,17 +37,6 @@ public class scr_BlackSlider : MonoBehaviour
 		isShown = show;
 		if (_Slide != null)
 			StopCoroutine(_Slide);
-		_Slide = StartCoroutine(SlideCo(show ? 1 : 0, instant ? 0 : slideTime));
-	}
-
-	IEnumerator SlideCo(float target, float duration)
-	{
-		float start = position;
-		for (float t = 0; t < duration; t += Time.unscaledDeltaTime)
-		{
-			position = Mathf.Lerp(start, target, t / duration);
-			yield return null;
-		}
-		position = target;
+		_Slide = StartCoroutine(Utils.LerpUnscaled(position, show ? 1 : 0, instant ? 0 : slideTime, p => position = p));
 	}
 }

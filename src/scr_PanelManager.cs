@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Norvinex.Tools;
 
 /// <summary>
 /// UI panel registry: panels from Resources/Panels/&lt;name&gt; instantiated under uiRoot and kept by
@@ -147,19 +148,8 @@ public class scr_PanelManager : MonoBehaviour
 	{
 		if (_BlackScreenFade != null)
 			StopCoroutine(_BlackScreenFade);
-		_BlackScreenFade = StartCoroutine(FadeBlackScreen(enable ? 1 : 0, duration));
+		_BlackScreenFade = StartCoroutine(Utils.LerpUnscaled(blackScreen.alpha, enable ? 1 : 0, duration, a => blackScreen.alpha = a));
 		return _BlackScreenFade;
-	}
-
-	IEnumerator FadeBlackScreen(float target, float duration)
-	{
-		float start = blackScreen.alpha;
-		for (float t = 0; t < duration; t += Time.unscaledDeltaTime)
-		{
-			blackScreen.alpha = Mathf.Lerp(start, target, t / duration);
-			yield return null;
-		}
-		blackScreen.alpha = target;
 	}
 
 	/// <summary>
