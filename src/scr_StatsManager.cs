@@ -28,7 +28,7 @@ public class scr_StatsManager : MonoBehaviour
 		{
 			if (_Stats == null)
 			{
-				_Stats = (scr_SaveManager.instance ? scr_SaveManager.instance.GetJson("Stats") : null) ?? new JSONObject();
+				_Stats = scr_SaveManager.instance.GetJson("Stats") ?? new JSONObject();
 			}
 			return _Stats;
 		}
@@ -46,7 +46,7 @@ public class scr_StatsManager : MonoBehaviour
 
 	List<string> Keys(string statName)
 	{
-		CharacterEnum character = scr_GOList.Instance ? scr_GOList.Instance.currentCharacter : CharacterEnum.All;
+		CharacterEnum character = scr_GOList.Instance.currentCharacter;
 		List<string> keys = new List<string>();
 		foreach (achievementPeriod period in s_Periods)
 		{
