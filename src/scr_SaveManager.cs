@@ -20,11 +20,7 @@ public class scr_SaveManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		_Data = File.Exists(FilePath) ? JSONObject.Parse(File.ReadAllText(FilePath)) : null;
-		if (_Data == null)
-		{
-			_Data = new JSONObject();
-		}
+		_Data = (File.Exists(FilePath) ? JSONObject.Parse(File.ReadAllText(FilePath)) : null) ?? new JSONObject();
 	}
 
 	void OnApplicationQuit()
