@@ -15,7 +15,7 @@ public class scr_CardTable : MonoBehaviour
 	public List<scr_Card> cards;
 	public List<scr_Card> cardsToUnlock;
 	// Time left before the next card is thrown by Update; infinite while nothing is to be thrown.
-	public float _CardAnimTimer = Mathf.Infinity;
+	protected float _CardAnimTimer = Mathf.Infinity;
 	public bool arrayBuilt;
 	public bool DelayStuff;
 	public int cardsYetUnlocked { get { return cardsToUnlock.Count; } }
