@@ -6,7 +6,6 @@ namespace LoF
 {
 	public enum CurveType
 	{
-		Linear,
 		FakeSqrt,
 	}
 }

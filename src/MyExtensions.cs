@@ -6,12 +6,12 @@ namespace LoF
 {
 	public static class MyExtensions
 	{
-		// t is clamped to 0..1. FakeSqrt is the square whose root the video fades seed t with
-		// (t = Sqrt(alpha)), so a fade resumes from the alpha it had.
+		// t is clamped to 0..1. FakeSqrt, the one curve there is, is the square whose root the video
+		// fades seed t with (t = Sqrt(alpha)), so a fade resumes from the alpha it had.
 		public static float Get(CurveType curve, float t)
 		{
 			t = Mathf.Clamp01(t);
-			return curve == CurveType.FakeSqrt ? t * t : t;
+			return t * t;
 		}
 	}
 }
