@@ -13,32 +13,22 @@ public class scr_UserInput : MonoBehaviour
 	public bool glyphsSuspended;
 	public bool mobilitySuspended;
 	public bool offensiveSuspended;
-	// After PauseControllers, input is ready again at this component's next Update (nothing is held here).
-	bool _InputNotReady;
-	int _PauseFrame;
+	// The frame of the last PauseControllers: input is ready again from the next frame (nothing is held here).
+	int _PauseFrame = -1;
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
-	void Update()
-	{
-		if (_InputNotReady && Time.frameCount > _PauseFrame)
-		{
-			_InputNotReady = false;
-		}
-	}
-
 	public bool GetControlsArePaused()
 	{
-		return _InputNotReady;
+		return Time.frameCount == _PauseFrame;
 	}
 
 	public void PauseControllers()
 	{
 		controllersPaused = true;
-		_InputNotReady = true;
 		_PauseFrame = Time.frameCount;
 	}
 
