@@ -47,6 +47,6 @@ public class scr_Analytic : MonoBehaviour
 
 	public void UnlockMissionReward(CharacterEnum character, int level, scr_Unlock reward, bool hardcore)
 	{
-		Record("UnlockMissionReward " + character + " " + level + " " + (reward ? reward.name : "None") + " " + hardcore);
+		Record("UnlockMissionReward " + character + " " + level + " " + reward.name + " " + hardcore);
 	}
 }
