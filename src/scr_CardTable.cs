@@ -33,13 +33,6 @@ public class scr_CardTable : MonoBehaviour
 		shuffler.SetActive(true);
 		shuffler.BroadcastMessage("StartShuffle");
 		SetCardScale(rowNb);
-		if (cards != null)
-		{
-			foreach (scr_Card old in cards)
-			{
-				Destroy(old.gameObject);
-			}
-		}
 		cards = new List<scr_Card>();
 		cardsToUnlock = new List<scr_Card>();
 		arrayBuilt = false;
