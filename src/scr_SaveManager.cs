@@ -32,7 +32,7 @@ public class scr_SaveManager : MonoBehaviour
 	public bool GetBool(string key, bool defaultValue, bool flag = false)
 	{
 		JSONValue value = _Data[key];
-		return value != null && value.Type == JSONValueType.Boolean ? value.Boolean : defaultValue;
+		return value != null ? value.Boolean : defaultValue;
 	}
 
 	public void SetBool(string key, bool value)
