@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Norvinex.Tools;
 
 // The level circle: the count of missions shown to the player, counted up on the results screen
 // with a popup for the reward of each level gained.
@@ -25,7 +26,7 @@ public class scr_LevelBar : MonoBehaviour
 	// Shows the missions counted so far, at once; the player's missions serve every character.
 	public void SwitchCharacter(CharacterEnum character, bool animate)
 	{
-		currentMissionCount = ShownMissions();
+		currentMissionCount = scr_Player.Instance.CountMissions(m => m.shown);
 		missionCountLabel.text = currentMissionCount.ToString();
 	}
 
@@ -41,15 +42,15 @@ public class scr_LevelBar : MonoBehaviour
 	IEnumerator RevealRoutine(scr_LevelPopup popup)
 	{
 		scr_Player player = scr_Player.Instance;
-		int target = ShownMissions();
-		int level = scr_Player.Instance.LevelOf(currentMissionCount);
+		int target = player.CountMissions(m => m.shown);
+		int level = player.LevelOf(currentMissionCount);
 		while (currentMissionCount < target)
 		{
-			yield return Wait(missionStepTime);
+			yield return Utils.WaitForSecondsUnscaled(missionStepTime);
 			currentMissionCount++;
 			missionCountLabel.text = currentMissionCount.ToString();
 
-			for (; level < scr_Player.Instance.LevelOf(currentMissionCount); level++)
+			for (; level < player.LevelOf(currentMissionCount); level++)
 			{
 				scr_Unlock reward = level < player.rewards.Count ? player.rewards[level] : null;
 				if (reward == null)
@@ -58,9 +59,9 @@ public class scr_LevelBar : MonoBehaviour
 				popup.SetRewardDetails(transform, Localization.Get("Unlock_" + reward.TypeName + "_" + reward.selectedIndex + "_Name"),
 					Localization.Get("ResultScreen_UnlockTitleReward"), _Screen.missionZone.rewardsAtlas, reward.TypeName);
 				popup.RevealNewRewards();
-				yield return Wait(popup.totalPopupTime);
+				yield return Utils.WaitForSecondsUnscaled(popup.totalPopupTime);
 				popup.HideLastReward();
-				yield return Wait(lvlUpAfterDelay);
+				yield return Utils.WaitForSecondsUnscaled(lvlUpAfterDelay);
 			}
 		}
 		_Screen.PopRewardLabel();
@@ -71,16 +72,5 @@ public class scr_LevelBar : MonoBehaviour
 	public void HideOverdraw()
 	{
 		overdraw.SetActive(false);
-	}
-
-	IEnumerator Wait(float seconds)
-	{
-		for (float t = 0; t < seconds; t += Time.unscaledDeltaTime)
-			yield return null;
-	}
-
-	static int ShownMissions()
-	{
-		return scr_StatsManager.Instance.missions.FindAll(m => m.shown).Count;
 	}
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Norvinex.Tools;
 
 /// <summary>
 /// UI panel registry: panels from Resources/Panels/&lt;name&gt; instantiated under uiRoot and kept by
@@ -96,9 +97,14 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void UnhidePanel(string panelName)
 	{
+		ShowPanel(panelName, true);
+	}
+
+	void ShowPanel(string panelName, bool show)
+	{
 		UIPanel panel = GetPanel(panelName);
 		if (panel)
-			panel.gameObject.SetActive(true);
+			panel.gameObject.SetActive(show);
 	}
 
 	public scr_PanelLevel GetPanelLevel()
@@ -142,19 +148,8 @@ public class scr_PanelManager : MonoBehaviour
 	{
 		if (_BlackScreenFade != null)
 			StopCoroutine(_BlackScreenFade);
-		_BlackScreenFade = StartCoroutine(FadeBlackScreen(enable ? 1 : 0, duration));
+		_BlackScreenFade = StartCoroutine(Utils.LerpUnscaled(blackScreen.alpha, enable ? 1 : 0, duration, a => blackScreen.alpha = a));
 		return _BlackScreenFade;
-	}
-
-	IEnumerator FadeBlackScreen(float target, float duration)
-	{
-		float start = blackScreen.alpha;
-		for (float t = 0; t < duration; t += Time.unscaledDeltaTime)
-		{
-			blackScreen.alpha = Mathf.Lerp(start, target, t / duration);
-			yield return null;
-		}
-		blackScreen.alpha = target;
 	}
 
 	/// <summary>
@@ -192,9 +187,7 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void HideExitUI(bool flag)
 	{
-		UIPanel exitUI = GetPanel("ExitUI");
-		if (exitUI)
-			exitUI.gameObject.SetActive(false);
+		ShowPanel("ExitUI", false);
 	}
 
 	public void UnhideExitUI(bool flag)
@@ -204,13 +197,11 @@ public class scr_PanelManager : MonoBehaviour
 
 	public void HideGamePlayUIPanel(bool flag)
 	{
-		UIPanel level = GetPanel("Level");
-		if (level)
-			level.gameObject.SetActive(false);
+		ShowPanel("Level", false);
 	}
 
 	public void UnhideGamePlayUIPanel()
 	{
-		UnhidePanel("Level");
+		ShowPanel("Level", true);
 	}
 }

@@ -20,11 +20,7 @@ public class scr_SaveManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		_Data = File.Exists(FilePath) ? JSONObject.Parse(File.ReadAllText(FilePath)) : null;
-		if (_Data == null)
-		{
-			_Data = new JSONObject();
-		}
+		_Data = (File.Exists(FilePath) ? JSONObject.Parse(File.ReadAllText(FilePath)) : null) ?? new JSONObject();
 	}
 
 	void OnApplicationQuit()
@@ -36,7 +32,7 @@ public class scr_SaveManager : MonoBehaviour
 	public bool GetBool(string key, bool defaultValue, bool flag = false)
 	{
 		JSONValue value = _Data[key];
-		return value != null && value.Type == JSONValueType.Boolean ? value.Boolean : defaultValue;
+		return value != null ? value.Boolean : defaultValue;
 	}
 
 	public void SetBool(string key, bool value)
