@@ -25,7 +25,6 @@ public class scr_PanelManager : MonoBehaviour
 	Dictionary<string, GameObject> _Kits = new Dictionary<string, GameObject>();
 	Coroutine _BlackScreenFade;
 	float _LockedUntil = -1;
-	System.Action _RateMeDone;
 
 	void Awake()
 	{
@@ -168,21 +167,17 @@ public class scr_PanelManager : MonoBehaviour
 		return Time.unscaledTime < _LockedUntil;
 	}
 
+	/// <summary>
+	/// The store's rating prompt is outside the game: when available it is asked for once and,
+	/// with nothing to show it on here, answers at once.
+	/// </summary>
 	public bool DisplayRateMeIfAvailable(System.Action onDone)
 	{
 		if (!rateMeAvailable)
 			return false;
 		rateMeAvailable = false;
-		_RateMeDone = onDone;
-		AddPanel("RateMe", true);
+		onDone();
 		return true;
-	}
-
-	public void RateMeAnswered()
-	{
-		DeletePanel("RateMe");
-		if (_RateMeDone != null)
-			_RateMeDone();
 	}
 
 	public void HideExitUI(bool flag)
