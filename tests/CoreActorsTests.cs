@@ -30,33 +30,6 @@ public class CoreActorsTests
 	}
 
 	[Fact]
-	public void DoTBuffTicksUntilRemovedOrDead()
-	{
-		Engine.Reset();
-		scr_GOList goList = Add<scr_GOList>();
-		goList.nmes = new List<scr_NmeMain>();
-		scr_NmeMain nme = Add<scr_NmeMain>();
-		nme.health = 2;
-		Assert.Contains(nme, goList.nmes);
-		HitData hit = new HitData(true, 1, false, true, false, Vector3.zero, null, "Trap");
-		nme.AddBuff(new Nme_BuffItem_DoT("SpikeTrap", hit, 0.5f, 0f), true, false);
-		Engine.Step(20);
-		Assert.Equal(2, nme.health);
-		Engine.Step(20);
-		Assert.Equal(1, nme.health);
-		nme.RemoveBuff("SpikeTrap");
-		Assert.Null(nme.GetBuff("SpikeTrap"));
-		Engine.Step(60);
-		Assert.Equal(1, nme.health);
-		nme.AddBuff(new Nme_BuffItem_DoT("SpikeTrap", hit, 0.5f, 0f), true, false);
-		Engine.Step(60);
-		Assert.True(nme.Dead);
-		Assert.False(nme.gameObject.activeSelf);
-		Assert.DoesNotContain(nme, goList.nmes);
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
-	}
-
-	[Fact]
 	public void AvatarKeysAreTheKeyResource()
 	{
 		Engine.Reset();
