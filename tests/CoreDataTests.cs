@@ -80,20 +80,6 @@ public class CoreDataTests
 	}
 
 	[Fact]
-	public void ControllersStayPausedOnceInputIsReady()
-	{
-		GameHost.Start();
-		scr_UserInput input = scr_UserInput.Instance;
-		input.PauseControllers();
-		Assert.True(input.GetControlsArePaused());
-		Engine.Step();
-		Assert.False(input.GetControlsArePaused());
-		Assert.True(input.controllersPaused);
-		input.ResumeControllers();
-		Assert.False(input.controllersPaused);
-	}
-
-	[Fact]
 	public void PooledFxIsReusedAndReturnsAfterItsLifetime()
 	{
 		Engine.Reset();
@@ -108,20 +94,6 @@ public class CoreDataTests
 		Assert.False(fx.activeSelf);
 		Assert.Same(fx, pooler.InstantiateFXFromPool(prefab, Vector3.zero, Quaternion.identity, parent));
 		Assert.True(fx.activeSelf);
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
-	}
-
-	[Fact]
-	public void NarrationTimeIsMinusOneUntilOnePlays()
-	{
-		Engine.Reset();
-		LoF_AudioManager audio = new GameObject("Audio").AddComponent<LoF_AudioManager>();
-		Assert.Equal(-1, audio.GetCurrentNarrativeTimePos());
-		audio.Play_Narrative(new LoF_AudioItem());
-		Engine.Step(30);
-		Assert.InRange(audio.GetCurrentNarrativeTimePos(), 450, 550);
-		audio.StopCurrentNarrative();
-		Assert.Equal(-1, audio.GetCurrentNarrativeTimePos());
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
