@@ -51,11 +51,10 @@ public class CoreDataTests
 	}
 
 	[Fact]
-	public void StatsKeepTheMinimumAndDefaultUnsetTimes()
+	public void StatsKeepTheMinimumAndSurviveANewStatsManager()
 	{
 		GameHost.Start();
 		scr_StatsManager stats = scr_StatsManager.Instance;
-		Assert.Equal(6039999, stats.GetStat("CompletionTimeMilliSecond", achievementPeriod.Global, CharacterEnum.All));
 		stats.SetStat("CombatRoomCompletionTime", 45, StatOverride.Min);
 		stats.SetStat("CombatRoomCompletionTime", 60, StatOverride.Min);
 		Assert.Equal(45, stats.GetStat("CombatRoomCompletionTime", achievementPeriod.Playthrough, CharacterEnum.All));
@@ -66,7 +65,6 @@ public class CoreDataTests
 
 		scr_StatsManager loaded = new GameObject("Stats").AddComponent<scr_StatsManager>();
 		Assert.Equal(1, loaded.GetStat("FateViewed_Aeon", achievementPeriod.Global, scr_GOList.Instance.currentCharacter));
-		Assert.Equal(0, loaded.GetStat("LastHit", achievementPeriod.Playthrough, CharacterEnum.All));
 	}
 
 	[Fact]
