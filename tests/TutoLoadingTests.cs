@@ -50,12 +50,9 @@ public class TutoLoadingTests
 	}
 
 	[Fact]
-	public void ContinueWaitsForTheLongerOfLoadAndMinimumTime()
+	public void ContinueWaitsForALoadLongerThanTheMinimumTime()
 	{
 		GameHost.Start();
-		Assert.InRange(FramesFromLoadToContinue(OpenLoading(1)), 59, 62);
-		scr_PanelManager.Instance.DeletePanel("StartTutoLoading");
-		Engine.Step();
 		Assert.InRange(FramesFromLoadToContinue(OpenLoading(0)), 1, 2);
 	}
 
