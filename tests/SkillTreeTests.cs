@@ -17,10 +17,8 @@ public class SkillTreeTests
 		GameHost.Start();
 		SkillTreeData tree = ScriptableObject.CreateInstance<SkillTreeData>();
 		tree.skillNodeList = new List<SkillNode> { Node(6, null), Node(4, 1, 2), Node(3, 0), Node(5, null), Node(1, 0), Node(0) };
-		SaveToTalentTreeData saver = new GameObject("TalentTree").AddComponent<SaveToTalentTreeData>();
-		saver.skillTreeData = tree;
 
-		saver.skillTreeData.skillNodeList.Sort();
+		tree.skillNodeList.Sort();
 		Assert.Equal(new[] { 0, 1, 3, 4 }, tree.skillNodeList.ConvertAll(n => n.id).GetRange(0, 4));
 		Assert.Null(tree.skillNodeList[4].parentList);
 		Assert.Null(tree.skillNodeList[5].parentList);
