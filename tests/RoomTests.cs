@@ -147,7 +147,8 @@ public class RoomTests
 		room.ActivateEndButton();
 		Assert.False(room.endButtonActivated);
 		Assert.Null(scr_PanelManager.Instance.GetPanel("ExitUI"));
-		Assert.Equal(1, Engine.Logs.Count(l => l.Contains("TutoMission")) + (scr_PanelManager.Instance.GetPanel("TutoMission") ? 1 : 0));
+		Assert.NotNull(scr_PanelManager.Instance.GetPanel("TutoMission"));
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
 	[Fact]
