@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LoF;
 using StandIn;
 using UnityEngine;
@@ -48,7 +47,6 @@ public class CoreActorsTests
 	{
 		Engine.Reset();
 		scr_StatsManager stats = Add<scr_StatsManager>();
-		stats.missions = new List<scr_Mission>();
 		scr_Player player = Add<scr_Player>();
 		player.missionsPerLevel = new[] { 1, 2 };
 		player.hardMissions = new[] { 3 };
