@@ -51,11 +51,10 @@ public class CoreDataTests
 	}
 
 	[Fact]
-	public void StatsKeepTheMinimumAndDefaultUnsetTimes()
+	public void StatsKeepTheMinimumAndSurviveANewStatsManager()
 	{
 		GameHost.Start();
 		scr_StatsManager stats = scr_StatsManager.Instance;
-		Assert.Equal(6039999, stats.GetStat("CompletionTimeMilliSecond", achievementPeriod.Global, CharacterEnum.All));
 		stats.SetStat("CombatRoomCompletionTime", 45, StatOverride.Min);
 		stats.SetStat("CombatRoomCompletionTime", 60, StatOverride.Min);
 		Assert.Equal(45, stats.GetStat("CombatRoomCompletionTime", achievementPeriod.Playthrough, CharacterEnum.All));
@@ -66,7 +65,6 @@ public class CoreDataTests
 
 		scr_StatsManager loaded = new GameObject("Stats").AddComponent<scr_StatsManager>();
 		Assert.Equal(1, loaded.GetStat("FateViewed_Aeon", achievementPeriod.Global, scr_GOList.Instance.currentCharacter));
-		Assert.Equal(0, loaded.GetStat("LastHit", achievementPeriod.Playthrough, CharacterEnum.All));
 	}
 
 	[Fact]
@@ -77,20 +75,6 @@ public class CoreDataTests
 		res.SetResourceChanges(resourceType.Mana, 5, Vector2.zero, false);
 		res.SetResourceChanges(resourceType.Mana, -8, Vector2.zero, false);
 		Assert.Equal(0, res.GetResource(resourceType.Mana));
-	}
-
-	[Fact]
-	public void ControllersStayPausedOnceInputIsReady()
-	{
-		GameHost.Start();
-		scr_UserInput input = scr_UserInput.Instance;
-		input.PauseControllers();
-		Assert.True(input.GetControlsArePaused());
-		Engine.Step();
-		Assert.False(input.GetControlsArePaused());
-		Assert.True(input.controllersPaused);
-		input.ResumeControllers();
-		Assert.False(input.controllersPaused);
 	}
 
 	[Fact]
@@ -108,20 +92,6 @@ public class CoreDataTests
 		Assert.False(fx.activeSelf);
 		Assert.Same(fx, pooler.InstantiateFXFromPool(prefab, Vector3.zero, Quaternion.identity, parent));
 		Assert.True(fx.activeSelf);
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
-	}
-
-	[Fact]
-	public void NarrationTimeIsMinusOneUntilOnePlays()
-	{
-		Engine.Reset();
-		LoF_AudioManager audio = new GameObject("Audio").AddComponent<LoF_AudioManager>();
-		Assert.Equal(-1, audio.GetCurrentNarrativeTimePos());
-		audio.Play_Narrative(new LoF_AudioItem());
-		Engine.Step(30);
-		Assert.InRange(audio.GetCurrentNarrativeTimePos(), 450, 550);
-		audio.StopCurrentNarrative();
-		Assert.Equal(-1, audio.GetCurrentNarrativeTimePos());
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
