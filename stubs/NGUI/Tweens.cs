@@ -73,11 +73,6 @@ public abstract class UITweener : MonoBehaviour
 		Play(true);
 	}
 
-	public void PlayReverse()
-	{
-		Play(false);
-	}
-
 	public void ResetToBeginning()
 	{
 		mStarted = false;

@@ -9,7 +9,6 @@ namespace FMOD.Studio
 	public class EventInstance
 	{
 		public readonly string path;
-		bool _Valid = true;
 		bool _Started;
 		bool _Paused;
 		float _Elapsed;
@@ -22,7 +21,7 @@ namespace FMOD.Studio
 
 		bool Running
 		{
-			get { return _Valid && _Started && !_Paused; }
+			get { return _Started && !_Paused; }
 		}
 
 		float Position
@@ -37,14 +36,15 @@ namespace FMOD.Studio
 			_Since = Time.unscaledTime;
 		}
 
+		// A handle made by RuntimeManager.CreateInstance stays valid (nothing releases it here).
 		public bool isValid()
 		{
-			return _Valid;
+			return true;
 		}
 
 		public void start()
 		{
-			_Started = _Valid;
+			_Started = true;
 			_Elapsed = 0f;
 			_Since = Time.unscaledTime;
 		}
@@ -74,13 +74,7 @@ namespace FMOD.Studio
 		// As in FMOD, a paused event still reports PLAYING.
 		public void getPlaybackState(out PLAYBACK_STATE state)
 		{
-			state = _Valid && _Started ? PLAYBACK_STATE.PLAYING : PLAYBACK_STATE.STOPPED;
-		}
-
-		public void release()
-		{
-			Hold();
-			_Valid = false;
+			state = _Started ? PLAYBACK_STATE.PLAYING : PLAYBACK_STATE.STOPPED;
 		}
 	}
 }

@@ -290,14 +290,8 @@ namespace UnityEngine
 			m_Rotation = m_Rotation * Quaternion.Euler(eulers);
 		}
 
-		public void LookAt(Vector3 worldPosition)
-		{
-			rotation = Quaternion.LookRotation(worldPosition - position);
-		}
-
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
-		public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
 
 		public void SetAsLastSibling()
 		{

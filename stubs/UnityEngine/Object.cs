@@ -147,8 +147,6 @@ namespace UnityEngine
 		{
 			Engine.s_Invokes.RemoveAll(i => i.target == this);
 		}
-
-		public bool IsInvoking() => Engine.s_Invokes.Exists(i => i.target == this);
 	}
 
 	public class ScriptableObject : Object

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time => (float)s_Time;
 		public static float unscaledTime => (float)s_UnscaledTime;
-		public static float realtimeSinceStartup => (float)s_UnscaledTime;
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 	}
@@ -71,19 +70,12 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-		public static bool isEditor => false;
 		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		public static string persistentDataPath => Engine.PersistentDataPath;
 
@@ -102,9 +94,9 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		None = 0,
+		Escape = 27,
+		L = 108,
 	}
 
 	public sealed class Screen
@@ -114,7 +106,6 @@ namespace UnityEngine
 
 	public sealed class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
