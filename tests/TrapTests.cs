@@ -64,7 +64,7 @@ public class TrapTests
 	{
 		World();
 		scr_SpikeTrap trap = Place<scr_SpikeTrap>("Traps/SpikeTrap", Vector3.zero);
-		scr_NmeMain nme = Place<scr_NmeMain>("TrapTestNme", new Vector3(0.5f, 0, 0));
+		scr_NmeMain nme = Place<scr_NmeMain>("Nme/nme_Grunt", new Vector3(0.5f, 0, 0));
 		Engine.Step(20);
 		Assert.Null(nme.GetBuff("SpikeTrap"));
 		Engine.Step(10);
@@ -130,7 +130,7 @@ public class TrapTests
 	{
 		World();
 		scr_SpikeTrap trap = Place<scr_SpikeTrap>("Traps/SpikeTrap", Vector3.zero);
-		scr_NmeMain nme = Place<scr_NmeMain>("TrapTestNme", new Vector3(0.5f, 0, 0));
+		scr_NmeMain nme = Place<scr_NmeMain>("Nme/nme_Grunt", new Vector3(0.5f, 0, 0));
 		Engine.Step(12);
 		nme.transform.position = Far;
 		Engine.Step(60);
@@ -170,7 +170,7 @@ public class TrapTests
 		Assert.Equal(0f, spike.GetComponent<Animator>().speed);
 		Assert.False(spike.idleFX.activeSelf);
 
-		scr_NmeMain nme = Place<scr_NmeMain>("TrapTestNme", new Vector3(0.5f, 0, 0));
+		scr_NmeMain nme = Place<scr_NmeMain>("Nme/nme_Grunt", new Vector3(0.5f, 0, 0));
 		Engine.Step(60);
 		Assert.Null(nme.GetBuff("SpikeTrap"));
 		spike.gameObject.SetActive(false);
