@@ -27,14 +27,14 @@ public class scr_EnemyManager : MonoBehaviour
 
 	/// <summary>
 	/// A visited room (its fight was won) spawns nothing again, so it ends as soon as the avatar
-	/// arrives.
+	/// arrives; a room left mid-fight keeps the enemies it spawned.
 	/// </summary>
 	public void LoadData(scr_Room room)
 	{
 		_Room = room;
 		enemyWaveLaunched = false;
 		_Ended = false;
-		if (!room.myConfig.visited)
+		if (!room.myConfig.visited && _Nmes.Count == 0)
 		{
 			SpawnNmes(room.myConfig.GetRoomNmeConfigPath());
 		}

@@ -4,11 +4,13 @@ using UnityEngine;
 using LoF;
 
 // A projectile: flies straight ahead at speed units per second; listed in scr_GOList while live.
+// Reaching the avatar (not its owner), it deals its damage and goes back to the pool.
 public class scr_Projectile : MonoBehaviour
 {
 	public GameObject myOwner;
 	public Transform tr;
 	public float speed = 10f;
+	public int damage;
 
 	void Awake()
 	{
@@ -28,6 +30,14 @@ public class scr_Projectile : MonoBehaviour
 	void Update()
 	{
 		tr.position += tr.forward * speed * Time.deltaTime;
+	}
+
+	void OnTriggerEnter(Collider hit)
+	{
+		if (hit.gameObject == myOwner || !hit.CompareTag("Player"))
+			return;
+		scr_GOList.Instance.GetCurrentAvatarScript().ReceiveDamage(damage, "Trap", null, myOwner);
+		scr_Pooler.instance.ReturnGenericToPool(gameObject, false);
 	}
 
 	public void SetYAngle(float angle)

@@ -337,6 +337,7 @@ public class scr_SubtitlesManager : MonoBehaviour
         ResetLabels();
         currentTime = 0;
         _InternalTimer = 0;
+        _IsOnInternalTimer = false;
         _CurrentLineIndex = 0;
         _NextLine = null;
         _CurrentLine = null;

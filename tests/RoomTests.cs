@@ -90,6 +90,22 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void CombatRoomLeftMidFightKeepsItsEnemiesOnReentry()
+	{
+		GameHost.Start();
+		scr_Room room = MakeRoom(new scr_RoomConfig(1));
+		Enter(room);
+		scr_GOList.Instance.avatar.ArriveInRoom();
+		Engine.Step();
+		room.gameObject.SetActive(false);
+		Enter(room);
+		Assert.Equal(2, scr_GOList.Instance.nmes.Count);
+		scr_GOList.Instance.avatar.ArriveInRoom();
+		KillAll();
+		Assert.True(room.endButtonActivated);
+	}
+
+	[Fact]
 	public void RoomEndKeepsOnlyUnopenedChestsAndPutsLootOnGround()
 	{
 		GameHost.Start();

@@ -83,7 +83,7 @@ public class TrapTests
 	}
 
 	[Fact]
-	public void ShootTrapFiresItsBurstThenWaitsTheCooldown()
+	public void ShootTrapFiresItsBurstHitsTheAvatarThenWaitsTheCooldown()
 	{
 		World();
 		scr_ShootTrap trap = Place<scr_ShootTrap>("Traps/ShootTrap", Vector3.zero);
@@ -97,14 +97,19 @@ public class TrapTests
 		Engine.Step(15);
 		Assert.Equal(2, projectiles.Count);
 		Assert.Equal(2f, Vector3.Distance(start, projectiles[0].tr.position), 3);
-		Engine.Step(35);
-		Assert.Equal(3, projectiles.Count);
+		Engine.Step(20);
+		// The turret has turned to the avatar: the third shot hits it and goes back to the pool.
+		scr_Projectile third = projectiles[2];
+		Engine.Step(15);
+		Assert.Equal(90, avatar.health);
+		Assert.Equal(2, projectiles.Count);
+		Assert.False(third.gameObject.activeSelf);
 		Assert.Null(GameObject.Find("FX_ShootWarning(Clone)"));
 		Engine.Step(55);
 		Assert.NotNull(GameObject.Find("FX_ShootWarning(Clone)"));
-		Assert.Equal(3, projectiles.Count);
+		Assert.Equal(2, projectiles.Count);
 		Engine.Step(20);
-		Assert.Equal(4, projectiles.Count);
+		Assert.Same(third, projectiles[2]);
 		NoErrors();
 	}
 

@@ -194,6 +194,7 @@ public class VideoTests
 	public void DebugButtonPlaysItsVideoAndSubtitlesRunOnTheInternalTimerWithoutNarration()
 	{
 		scr_VideoManager vm = StartWorld();
+		LoF_AudioItem narration = LoF_AudioManager.Instance.cinematicsAudio.AeonFates.aeonBG;
 		LoF_AudioManager.Instance.cinematicsAudio.AeonFates.aeonBG = null;
 		vm.subManager.PlayVideo1(new GameObject("2"));
 		Engine.Step(3);
@@ -207,6 +208,14 @@ public class VideoTests
 		Engine.Step(31);
 		Assert.Equal("", vm.subManager.subsLabel.text);
 		Assert.False(vm.subManager.underSubSprite.gameObject.activeSelf);
+
+		// The next package follows its narration again, paused or not.
+		LoF_AudioManager.Instance.cinematicsAudio.AeonFates.aeonBG = narration;
+		vm.PlayVideoByindex(true, 2);
+		Engine.Step(10);
+		Engine.Focus(false);
+		Engine.Step(30);
+		Assert.Equal(LoF_AudioManager.Instance.GetCurrentNarrativeTimePos(), vm.subManager.currentTime);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
