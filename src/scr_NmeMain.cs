@@ -39,6 +39,8 @@ public class scr_NmeMain : MonoBehaviour
 		if (health > 0)
 			return;
 		Dead = true;
+		if (scr_GameManager.Instance.inTutorial == InTutorialEnum.ControlsTutorial)
+			scr_TutorialManager.Instance.amountOfNmesKilledThisPhase++;
 		LeaveList();
 		gameObject.SetActive(false);
 	}

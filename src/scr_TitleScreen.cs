@@ -22,6 +22,7 @@ public class scr_TitleScreen : scr_GameState
 
 	public static void GotoTutorial()
 	{
+		scr_PanelManager.Instance.DeletePanel("TitleScreen");
 		scr_PanelManager.Instance.AddPanel("StartTutoLoading");
 	}
 }

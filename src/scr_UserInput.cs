@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LoF;
+using Rewired;
 
 public class scr_UserInput : MonoBehaviour
 {
@@ -19,6 +20,31 @@ public class scr_UserInput : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	// Rewired player 0's actions, one a kind: a move, the basic attack, a glyph, a shadow walk. The
+	// tutorial counts them where it teaches them.
+	void Update()
+	{
+		if (controllersPaused)
+			return;
+
+		Rewired.Player player = ReInput.players.GetPlayer(0);
+		InTutorialEnum mode = scr_GameManager.Instance.inTutorial;
+		scr_TutorialManager tuto = scr_TutorialManager.Instance;
+		if (player.GetButtonDown("Move") && mode == InTutorialEnum.ControlsTutorial)
+			tuto.AddTimedInput(Time.time);
+		if (player.GetButtonDown("Attack") && !basicAttackSuspended && !offensiveSuspended && mode == InTutorialEnum.ControlsTutorial)
+			tuto.amountOfBasicShootedThisPhase++;
+		if (player.GetButtonDown("Glyph") && !glyphsSuspended)
+		{
+			if (mode == InTutorialEnum.ControlsTutorial)
+				tuto.amountOfSucceededGlyphThisPhase++;
+			else if (mode == InTutorialEnum.CardsTutorial)
+				tuto.TriedNewGlyph = true;
+		}
+		if (player.GetButtonDown("ShadowWalk") && !mobilitySuspended && mode == InTutorialEnum.ControlsTutorial)
+			tuto.amountOfSucceededShadowWalkThisPhase++;
 	}
 
 	public bool GetControlsArePaused()

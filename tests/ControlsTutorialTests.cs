@@ -30,12 +30,39 @@ public class ControlsTutorialTests
 		nme.ReceiveHit(new HitData(false, 1000, false, false, false, Vector3.zero, null, "test"));
 	}
 
+	static void Press(string action, int times = 1)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			Engine.PressAction(action);
+			Engine.Step();
+		}
+	}
+
+	// The avatar walks into each zone of the layout and kills what spawns there.
+	static void ClearZones(params Vector3[] zones)
+	{
+		foreach (Vector3 zone in zones)
+		{
+			scr_GOList.Instance.avatar.tr.position = zone;
+			Engine.Step(60);
+			foreach (scr_NmeMain nme in scr_GOList.Instance.nmes.ToArray())
+				Kill(nme);
+			Engine.Step(2);
+		}
+	}
+
 	[Fact]
-	public void StageRunsFromStartToTheFirstPhasesAfterTheTap()
+	public void StageRunsByPlayFromTheTapToTheLobbyInCardMode()
 	{
 		GameHost.Start();
 		scr_PanelManager panels = scr_PanelManager.Instance;
 		scr_UserInput input = scr_UserInput.Instance;
+		scr_Avatar avatar = scr_GOList.Instance.avatar;
+		JSONObject prefs = new JSONObject();
+		prefs["stickSize"] = 1.5;
+		prefs["stickSensitivity"] = 0.5;
+		scr_SaveManager.instance.SetJson("ControlsPrefs", prefs);
 		ControlsPrefManager.Instance.stickSize = 2;
 		scr_TitleScreen.GotoTutorial();
 		while (!Engine.LoadedScenes.Contains("Tutorial"))
@@ -45,7 +72,7 @@ public class ControlsTutorialTests
 		Engine.Step(2);
 
 		Assert.NotNull(panels.GetPanel("Tuto"));
-		Assert.Equal(new Vector3(2, 0, 4), scr_GOList.Instance.avatar.tr.position);
+		Assert.Equal(new Vector3(2, 0, 4), avatar.tr.position);
 		Assert.True(panels.GetPanel("Level").gameObject.activeSelf);
 		Assert.True(input.basicAttackSuspended && input.controllersPaused);
 		Assert.True(scr_GOList.Instance.GetController("LeftController").GetComponent<ControllerScript>().Hidden);
@@ -67,32 +94,83 @@ public class ControlsTutorialTests
 		Assert.True(nme.gameObject.activeSelf);
 		Assert.False(nme.gameObject.activeInHierarchy);
 
-		// Phase 1 explains first, the time paused until Continue.
+		// Phase 1 explains first, the time paused until Continue; three moves end it.
 		UIPanel phase1 = panels.GetPanel("Phase 1");
 		Assert.Equal(0f, Time.timeScale);
 		Click(phase1, "explanation/continueButton");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(scr_GOList.Instance.avatar.GetOnPauseControls());
+		Assert.False(avatar.GetOnPauseControls());
 		Assert.True(phase1.transform.Find("helpButton").gameObject.activeSelf);
-
-		manager.AddTimedInput(Time.time);
-		manager.AddTimedInput(Time.time);
-		manager.amountOfBasicShootedThisPhase = 4;
-		manager.amountOfNmesKilledThisPhase = 1;
-		Engine.Step();
+		Press("Move", 2);
 		Assert.Equal(1, manager.currentPhase);
-		manager.AddTimedInput(Time.time);
+		Press("Move");
 		Engine.Step();
 
+		// Phase 2: the basic attack, and its two enemies to kill.
 		Assert.Equal(2, manager.currentPhase);
-		Assert.Equal(0, manager.amountOfBasicShootedThisPhase);
-		Assert.Equal(0, manager.amountOfNmesKilledThisPhase);
 		Assert.True(nme.gameObject.activeInHierarchy);
 		Assert.Equal(2, scr_GOList.Instance.nmes.Count);
 		Assert.False(input.basicAttackSuspended);
 		Assert.True(tuto.basicAttParticlesList[0].activeSelf);
 		Assert.False(tuto.moveParticlesList[0].activeSelf);
+		Press("Attack");
+		Assert.Equal(1, manager.amountOfBasicShootedThisPhase);
+		foreach (scr_NmeMain phaseNme in scr_GOList.Instance.nmes.ToArray())
+			Kill(phaseNme);
+		Engine.Step(2);
+
+		// Phase 3's zones, phase 4's glyphs after its explanation, phase 5's shadow walks, phase 6's zones.
+		Assert.Equal(3, manager.currentPhase);
+		ClearZones(new Vector3(14, 0, 20), new Vector3(6, 0, 40));
+		Assert.Equal(4, manager.currentPhase);
+		Click(panels.GetPanel("Phase 4"), "explanation/continueButton");
+		Press("Glyph", 2);
+		Engine.Step();
+		Assert.Equal(5, manager.currentPhase);
+		Press("ShadowWalk", 2);
+		Engine.Step();
+		Assert.Equal(6, manager.currentPhase);
+		ClearZones(new Vector3(14, 0, 60), new Vector3(6, 0, 80));
+		Assert.Equal(LoF.avatarAnimationStateEnum.FrontRun, avatar.animationState);
+		Engine.Step(300);
+
+		Assert.Equal(InTutorialEnum.CardsTutorial, scr_GameManager.Instance.inTutorial);
+		Assert.Contains("Lobby", Engine.LoadedScenes);
+		Assert.IsType<scr_Lobby>(scr_GameManager.Instance.currentGameState);
+		Assert.Equal(0, manager.currentPhase);
+		Assert.Null(GameObject.Find("TutorialContainer"));
+		Assert.InRange(avatar.tr.position.z, 95f, 100f);
+		Assert.True(scr_SaveManager.instance.GetBool("ControlsTutorialCompleted", false));
+		scr_HudComponents hud = panels.GetPanelLevel().hudComponents;
+		Assert.True(hud.pauseButton.activeSelf && hud.lifeBarRoot.activeSelf && hud.mobilityRelated.activeSelf);
+		Assert.True(hud.resourcesKey[2].activeSelf);
+		Assert.False(hud.resourcesKey[3].activeSelf);
+		Assert.False(hud.desactivateInTutorial[0].activeSelf);
+		Assert.False(input.controllersPaused || input.basicAttackSuspended || input.glyphsSuspended || input.mobilitySuspended);
+		Assert.Equal(1.5f, ControlsPrefManager.Instance.stickSize);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void PausedOrSuspendedActionsCountNothing()
+	{
+		scr_TutorialManager manager = StartTutorial(2);
+		scr_UserInput input = scr_UserInput.Instance;
+		input.PauseControllers();
+		Press("Move");
+		input.ResumeControllers();
+		input.SetBasicAttackSuspend(true);
+		Press("Attack");
+		input.SetGlyphsSuspend(true, false);
+		Press("Glyph");
+		input.SetMobilitySuspend(true, false);
+		Press("ShadowWalk");
+		Assert.Equal(0, manager.GetTimedInputCount());
+		Assert.Equal(0, manager.amountOfBasicShootedThisPhase + manager.amountOfSucceededGlyphThisPhase + manager.amountOfSucceededShadowWalkThisPhase);
+		input.SetBasicAttackSuspend(false);
+		input.SetOffensiveSuspend(true, false);
+		Press("Attack");
+		Assert.Equal(0, manager.amountOfBasicShootedThisPhase);
 	}
 
 	[Fact]
@@ -150,45 +228,6 @@ public class ControlsTutorialTests
 		Assert.Single(zones);
 		Assert.Equal(new Vector3(6, 0, 40), zones[0].transform.position);
 		Assert.Equal(1, scr_AggroCylinder._CurrentActiveAggroAmount);
-		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
-	}
-
-	[Fact]
-	public void ClearingTheLastPhaseFinishesInCardModeInTheLobby()
-	{
-		scr_TutorialManager manager = StartTutorial(6);
-		scr_Avatar avatar = scr_GOList.Instance.avatar;
-		JSONObject prefs = new JSONObject();
-		prefs["stickSize"] = 1.5;
-		prefs["stickSensitivity"] = 0.5;
-		scr_SaveManager.instance.SetJson("ControlsPrefs", prefs);
-
-		foreach (Vector3 zone in new[] { new Vector3(14, 0, 60), new Vector3(6, 0, 80) })
-		{
-			avatar.tr.position = zone;
-			Engine.Step(45);
-			foreach (scr_NmeMain nme in scr_GOList.Instance.nmes.ToArray())
-				Kill(nme);
-			Engine.Step(2);
-		}
-		Assert.Equal(LoF.avatarAnimationStateEnum.FrontRun, avatar.animationState);
-		Engine.Step(300);
-
-		Assert.Equal(InTutorialEnum.CardsTutorial, scr_GameManager.Instance.inTutorial);
-		Assert.Contains("Lobby", Engine.LoadedScenes);
-		Assert.IsType<scr_Lobby>(scr_GameManager.Instance.currentGameState);
-		Assert.Equal(0, manager.currentPhase);
-		Assert.Null(GameObject.Find("TutorialContainer"));
-		Assert.InRange(avatar.tr.position.z, 95f, 100f);
-		Assert.True(scr_SaveManager.instance.GetBool("ControlsTutorialCompleted", false));
-		scr_HudComponents hud = scr_PanelManager.Instance.GetPanelLevel().hudComponents;
-		Assert.True(hud.pauseButton.activeSelf && hud.lifeBarRoot.activeSelf && hud.mobilityRelated.activeSelf);
-		Assert.True(hud.resourcesKey[2].activeSelf);
-		Assert.False(hud.resourcesKey[3].activeSelf);
-		Assert.False(hud.desactivateInTutorial[0].activeSelf);
-		scr_UserInput input = scr_UserInput.Instance;
-		Assert.False(input.controllersPaused || input.basicAttackSuspended || input.glyphsSuspended || input.mobilitySuspended);
-		Assert.Equal(1.5f, ControlsPrefManager.Instance.stickSize);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 }

@@ -58,6 +58,7 @@ public class TitleScreenTests
 		Assert.True(scr_UserInput.Instance.controllersPaused);
 		Assert.Same(audio.tutorialMusics[0], audio.currentMusic);
 		Assert.Null(Panel("3DCards_CharacterSelection"));
+		Assert.Null(Panel("TitleScreen"));
 		Assert.NotNull(Panel("StartTutoLoading"));
 		AssertRanClean();
 	}
