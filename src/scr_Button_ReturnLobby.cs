@@ -17,4 +17,12 @@ public class scr_Button_ReturnLobby : MonoBehaviour
 	{
 		button.SetActive(scr_GameManager.bossRuneFound > 0);
 	}
+
+	// The button's click: the cards tutorial ends, the avatar is back in the lobby.
+	public void ReturnLobby()
+	{
+		scr_TutorialManager.Instance.FinishingCardsTutorial();
+		scr_GameManager.levelIndex = 0;
+		scr_GameManager.Instance.currentGameState.currentLevelState = levelStateEnum.Lobby;
+	}
 }

@@ -52,6 +52,42 @@ public class scr_Card : MonoBehaviour
 		tr.localPosition = _Slot;
 	}
 
+	// NGUI's click: an enterable card takes the avatar into its room, where the cards tutorial
+	// starts that card's lesson; once the tutorial counts them, a click on another is a misclick.
+	void OnClick()
+	{
+		scr_TutorialManager tuto = scr_TutorialManager.Instance;
+		bool cardsTutorial = scr_GameManager.Instance.inTutorial == InTutorialEnum.CardsTutorial;
+		if (!config.enterable)
+		{
+			if (cardsTutorial && tuto.CanCountFalseClick())
+				tuto.AddFalseClick();
+			return;
+		}
+
+		scr_Room room = scr_GOList.Instance.rooms.Find(r => r.myConfig == config);
+		scr_Avatar avatar = scr_GOList.Instance.GetCurrentAvatarScript();
+		scr_GameManager.Instance.currentGameState.currentLevelState = levelStateEnum.UnderworldLevel;
+		scr_GOList.Instance.currentActiveRoom = room;
+		room.gameObject.SetActive(true);
+		room.InitManager();
+		avatar.tr.position = room.GetComponentInChildren<wrp_SpawnPoint>().transform.position;
+		avatar.ArriveInRoom();
+		if (!cardsTutorial)
+			return;
+
+		tuto.HideFailsafePanels();
+		int card = GetComponentInParent<scr_CardTable>().cards.IndexOf(this);
+		if (card == 0)
+			tuto.PopCardsTutorial_FirstRoomPanel();
+		else if (card == 4)
+			tuto.PopCardsTutorial_BossRoomPanel();
+		else if (card == 3)
+			tuto.SpawnLastHitManager();
+		if (config.roomType == roomTypeEnum.Shop)
+			tuto.m_WentInShop = true;
+	}
+
 	public void BecomeGrey()
 	{
 		greyMask.SetActive(true);

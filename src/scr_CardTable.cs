@@ -90,7 +90,7 @@ public class scr_CardTable : MonoBehaviour
 		cardsToUnlock.Add(cards[cardIndex]);
 	}
 
-	// Turns the queued cards face up, one every delayBetweenCardThrow (all at once if instant).
+	// Puts the queued cards on the table face up, one every delayBetweenCardThrow (all at once if instant).
 	public void UnlockCards(bool instant)
 	{
 		StartCoroutine(UnlockCardsCo(instant));
@@ -105,6 +105,7 @@ public class scr_CardTable : MonoBehaviour
 				yield return new WaitForSeconds(delayBetweenCardThrow);
 			}
 			scr_Card card = cardsToUnlock[0];
+			card.config.hidden = false;
 			card.config.locked = false;
 			card.config.faceDown = false;
 			card.ProcessHidden();

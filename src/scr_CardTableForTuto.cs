@@ -47,6 +47,8 @@ public class scr_CardTableForTuto : scr_CardTable
         cardsToUnlock = new List<scr_Card>();
         _CardAnimTimer = Mathf.Infinity;
 
+        // Registered as the level's table, as scr_CardTable.Init does.
+        scr_ResourceManager.Instance.currentLevel.cardTable = this;
         List<scr_RoomConfig> roomConfigList = scr_ResourceManager.Instance.currentLevel.roomConfigList as List<scr_RoomConfig>;
         for (int i = 0; i < roomConfigList.Count; i++)
         {

@@ -20,7 +20,12 @@ public class scr_CardTutoData
 		roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat, roomTypeEnum.Combat,
 	};
 	public List<int> roomIDs = new List<int> { 0, 1, 3, 4, 5, 6, 7, 9, 13, 11, 12, 14 };
+	// The template each card's room is built from, and the enemy config of its combat rooms.
+	public List<string> roomTemplates = new List<string>
+	{
+		"1_Tuto", "1_Tuto", "1_Tuto", "1_Tuto", "1_Tuto", "Shop", "Upgrade", "1_Tuto", "1_Tuto", "1_Tuto", "1_Tuto", "1_Tuto",
+	};
+	public string nmeConfig = "config_1_Tuto_1";
 	// Opened with the key bought in the shop.
 	public int lockedCard = 4;
-	public int bossRuneCard = 7;
 }

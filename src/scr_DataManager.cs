@@ -70,11 +70,12 @@ public class scr_DataManager : MonoBehaviour
 	{
 		config.roomType = cardTutoData.roomTypes[card];
 		config.roomID = cardTutoData.roomIDs[card];
+		config.roomTemplateIndex = cardTutoData.roomTemplates[card];
+		config.nmeConfig = config.roomType == roomTypeEnum.Combat ? cardTutoData.nmeConfig : null;
 		config.containPower = false;
 		config.containChallenge = false;
 		config.containShop = config.roomType == roomTypeEnum.Shop;
 		config.containUpgrade = config.roomType == roomTypeEnum.Upgrade;
-		config.containBossRune = card == cardTutoData.bossRuneCard;
 		config.locked = card == cardTutoData.lockedCard;
 	}
 }

@@ -5,7 +5,8 @@ using UnityEngine.SceneManagement;
 using LoF;
 
 /// <summary>
-/// The lobby state. m_LobbyLoaded ends once the lobby scene is loaded and its HUD is up.
+/// The lobby state. m_LobbyLoaded ends once the lobby scene is loaded and its HUD is up; in the
+/// cards tutorial the tutorial's table is then entered.
 /// </summary>
 public class scr_Lobby : scr_GameState
 {
@@ -25,5 +26,22 @@ public class scr_Lobby : scr_GameState
 		if (lobby)
 			lobby.SetActive(true);
 		scr_PanelManager.Instance.GetOrAddPanel("Level");
+		scr_PanelManager.Instance.EnableBlackScreen(false, false);
+		if (scr_GameManager.Instance.inTutorial == InTutorialEnum.CardsTutorial)
+			EnterTutorialTable();
+	}
+
+	/// <summary>
+	/// The tutorial's level (level 1) on the TowerTutorial table, three rows of cards, its rooms
+	/// built from the tutorial's templates; the tutorial manager deals it.
+	/// </summary>
+	void EnterTutorialTable()
+	{
+		scr_GameManager.levelIndex = 1;
+		scr_DataManager.Instance.OverridingTablePopulationForTutorial();
+		new scr_RoomGenerator().InitForTuto(scr_ResourceManager.Instance.currentLevel.roomConfigList);
+		currentLevelState = levelStateEnum.CardTable;
+		scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>().Init(3);
+		scr_TutorialManager.Instance.Init_CardTutorial();
 	}
 }

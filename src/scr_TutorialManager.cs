@@ -1783,6 +1783,9 @@ public class scr_TutorialManager : MonoBehaviour
                 bool t_VisitedStatut = t_Json.GetBoolean("TutoRoom_" + t_I);
 
                 m_TutoRoomsCompleted[t_I] = t_VisitedStatut;
+                // A completed room's card is greyed and closed again, as SetRoomCompleted left it.
+                if (t_VisitedStatut)
+                    SetRoomCompleted(t_I);
             }
 
             if (t_Json.ContainsKey("JumpBought") && t_Json.GetBoolean("JumpBought"))

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Boomlagoon.JSON;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -16,53 +17,40 @@ public class CardTableTests
 		scr_ResourceManager.Instance.currentLevel = new scr_Level { roomConfigList = configs };
 	}
 
-	// The card stage's table: a level of 12 rooms, the tutorial manager skipping to the cards.
-	static scr_CardTableForTuto TutorialTable()
+	// The tutorial's table, entered from the lobby in cards-tutorial mode.
+	static scr_CardTableForTuto TutorialTable(JSONObject saved)
 	{
-		StartLevel(12);
-		scr_GameManager.Instance.inTutorial = LoF.InTutorialEnum.CardsTutorial;
-		new GameObject("TutorialManager").AddComponent<scr_TutorialManager>().SetSkipToCardTuto();
-		scr_CardTableForTuto table = scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>();
-		scr_ResourceManager.Instance.currentLevel.cardTable = table;
-		Engine.Step();
-		return table;
+		GameHost.StartCardsTutorial(saved);
+		return scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>();
 	}
 
+	// The HUD's glyph-key counter at the tutorial's table.
 	static scr_GlyphKey GlyphKey()
 	{
-		GameObject go = new GameObject("GlyphKey");
-		go.SetActive(false);
-		scr_GlyphKey key = go.AddComponent<scr_GlyphKey>();
-		key.countLabel = go.AddComponent<UILabel>();
-		key.alpha = go.AddComponent<TweenAlpha>();
-		key.alpha.from = 0f;
-		key.alpha.enabled = false;
-		go.SetActive(true);
-		scr_ResourceManager.Instance.currentLevel.cardTable = scr_PanelManager.Instance.Get3DKit("Tower").GetComponent<scr_CardTable>();
-		return key;
+		TutorialTable(null);
+		Engine.Step(300);
+		return scr_PanelManager.Instance.GetPanelLevel().GetComponentInChildren<scr_GlyphKey>();
 	}
 
 	[Fact]
-	public void TutorialTableDealsEachRangeOnceInRemappedOrder()
+	public void TutorialTableDealsInRemappedOrderOnceShuffled()
 	{
-		scr_CardTableForTuto table = TutorialTable();
-		scr_PanelManager.Instance.onEnteringTable = true;
-		table.Init(3);
-		Assert.Equal(12, table.cards.Count);
-		Assert.All(table.cards, c => Assert.False(c.gameObject.activeSelf));
-		Assert.Single(table.cards, c => c.config.containPower);
-
+		JSONObject saved = new JSONObject();
+		saved.Add("TutoRoom_0", true);
+		saved.Add("TutoRoom_1", true);
+		scr_CardTableForTuto table = TutorialTable(saved);
 		List<int> dealt = new List<int>();
-		foreach (int[] range in new[] { new[] { 0, 1 }, new[] { 1, 3 }, new[] { 3, 8 } })
+		int firstFrame = 0;
+		for (int frame = 0; frame < 300; frame++)
 		{
-			table.StartCoroutine(table.DistributeCardsCo(range[0], range[1]));
-			for (int frame = 0; frame < 120; frame++)
-			{
-				dealt.AddRange(Enumerable.Range(0, 12).Where(i => table.cards[i].gameObject.activeSelf && !dealt.Contains(i)));
-				Engine.Step();
-			}
+			Engine.Step();
+			if (dealt.Count == 0)
+				firstFrame = frame;
+			dealt.AddRange(Enumerable.Range(0, table.cards.Count).Where(i => table.cards[i].gameObject.activeSelf && !dealt.Contains(i)));
 		}
 
+		// The lobby's frames, the tutorial's half second, then the 1.5 s shuffle.
+		Assert.InRange(firstFrame, 120, 130);
 		Assert.Equal(new[] { 0, 1, 2, 6, 4, 3, 5, 7 }, dealt);
 		for (int i = 0; i < 8; i++)
 			Assert.Equal(table.GetCardSlot(i), table.cards[i].tr.localPosition);
@@ -117,34 +105,18 @@ public class CardTableTests
 	[Fact]
 	public void DevSkipHidesTheShuffle()
 	{
-		scr_CardTableForTuto table = TutorialTable();
+		scr_CardTableForTuto table = TutorialTable(null);
 		scr_DevManager.Instance.Skip = true;
-		table.Init(3);
+		Engine.Step(10);
 		Assert.False(table.shuffler.activeSelf);
 		Assert.Equal(0f, table.shuffler.GetComponent<scr_Shuffler>().animator.speed);
 	}
 
 	[Fact]
-	public void OnlyTheFirstDealWaitsForTheShuffle()
-	{
-		scr_CardTableForTuto table = TutorialTable();
-		table.Init(3);
-		table.StartCoroutine(table.DistributeCardsCo(0, 1));
-		Engine.Step(85);
-		Assert.False(table.cards[0].gameObject.activeSelf);
-		Engine.Step(10);
-		Assert.True(table.cards[0].gameObject.activeSelf);
-		table.StartCoroutine(table.DistributeCardsCo(1, 3));
-		Assert.True(table.cards[1].gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void GlyphKeyShowsTheCountAndFadesWithIt()
 	{
-		StartLevel(0);
 		scr_GlyphKey key = GlyphKey();
 		scr_ExtraCardDeck deck = scr_ResourceManager.Instance.currentLevel.cardTable.extraCardDeck;
-		Engine.Step();
 		scr_GOList.Instance.avatar.glyphKey = 2;
 		Engine.Step(70);
 		Assert.Equal("x2", key.countLabel.text);
@@ -161,17 +133,17 @@ public class CardTableTests
 	[Fact]
 	public void GlyphKeyStaysHiddenWhileTheExtraDeckIsHidden()
 	{
-		StartLevel(0);
 		scr_GlyphKey key = GlyphKey();
 		scr_ExtraCardDeck deck = scr_ResourceManager.Instance.currentLevel.cardTable.extraCardDeck;
-		deck.DeckShowChanged(false);
+		scr_ExtraCardDeck towerDeck = scr_PanelManager.Instance.Get3DKit("Tower").GetComponent<scr_CardTable>().extraCardDeck;
+		towerDeck.DeckShowChanged(false);
 		scr_GOList.Instance.avatar.glyphKey = 1;
 		Engine.Step(70);
 		Assert.Equal("x1", key.countLabel.text);
 		Assert.Equal(0f, key.countLabel.alpha);
 
 		// Shown again, the deck brings the key back, without the effect of the change missed meanwhile.
-		deck.DeckShowChanged(true);
+		towerDeck.DeckShowChanged(true);
 		Engine.Step(70);
 		Assert.Equal(1f, key.countLabel.alpha);
 		Assert.False(deck.animator.GetBool("Interest"));

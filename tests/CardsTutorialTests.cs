@@ -10,24 +10,11 @@ public class CardsTutorialTests
 	scr_TutorialManager _Manager;
 	scr_CardTableForTuto _Table;
 
-	// The lobby's tutorial table as the scene holds it, with the progress a former session saved.
 	void StartStage(JSONObject saved)
 	{
-		GameHost.Start();
-		if (saved != null)
-			scr_SaveManager.instance.SetJson("CardTutorial_CompletedRooms", saved);
-		Object.Instantiate(Resources.Load("Tutorial"));
-		_Manager = scr_TutorialManager.Instance;
-		_Manager.SetSkipToCardTuto();
-		scr_GameManager.Instance.inTutorial = InTutorialEnum.CardsTutorial;
-		scr_GameManager.Instance.currentGameState.currentLevelState = levelStateEnum.CardTable;
-		scr_PanelManager.Instance.GetOrAddPanel("Level");
-		scr_DataManager.Instance.OverridingTablePopulationForTutorial();
-		_Table = scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>();
-		Engine.Step();
-		_Table.Init(3);
-		_Manager.Init_CardTutorial();
+		_Manager = GameHost.StartCardsTutorial(saved);
 		Engine.Step(300);
+		_Table = scr_PanelManager.Instance.Get3DKit("TowerTutorial").GetComponent<scr_CardTableForTuto>();
 	}
 
 	static JSONObject Saved(params int[] rooms)
@@ -48,14 +35,46 @@ public class CardsTutorialTests
 		return scr_PanelManager.Instance.GetPanel(name);
 	}
 
+	static void Click(GameObject button)
+	{
+		UICamera.Notify(button, "OnClick", null);
+	}
+
+	// A card clicked, its room cleared (the first room's pause continued), its exit clicked.
+	void PlayRoom(int card)
+	{
+		Click(_Table.cards[card].gameObject);
+		Engine.Step(160);
+		UIPanel firstRoom = Panel("CardsTuto_FirstRoom");
+		if (firstRoom && firstRoom.transform.Find("explanation").gameObject.activeSelf)
+			Click(firstRoom.transform.Find("explanation/continueButton").gameObject);
+		ClearAndExit();
+		Engine.Step(265);
+	}
+
+	static void ClearAndExit()
+	{
+		foreach (scr_NmeMain nme in scr_GOList.Instance.nmes.ToArray())
+			nme.ReceiveHit(new HitData(false, 1000, false, false, false, Vector3.zero, null, "test"));
+		Engine.Step(100);
+		Click(Panel("ExitUI").transform.Find("exitButton").gameObject);
+		Engine.Step(35);
+	}
+
 	[Fact]
-	public void StageDealsTheFirstCardThenShowsStepOne()
+	public void LobbyEntersTheTutorialTableAndDealsTheFirstCard()
 	{
 		StartStage(null);
+		Assert.False(scr_PanelManager.Instance.IsBlackScreenOn);
+		Assert.Equal(levelStateEnum.CardTable, scr_GameManager.Instance.currentGameState.currentLevelState);
+		Assert.Same(_Table, scr_ResourceManager.Instance.currentLevel.cardTable);
 		Assert.Equal(12, _Table.cards.Count);
+		Assert.Equal(_Table.cards.Select(c => c.config), scr_GOList.Instance.rooms.Select(r => r.myConfig));
+		Assert.Equal("Shop", scr_GOList.Instance.rooms[5].roomTemplate);
+		Assert.Equal("config_1_Tuto_1", scr_GOList.Instance.rooms[0].nmeConfig);
 		Assert.Equal(new[] { 0 }, Dealt());
 		Assert.False(_Table.cards[0].config.faceDown);
-		Assert.True(_Table.cards[4].config.locked && _Table.cards[7].config.containBossRune && _Table.cards[6].config.containUpgrade);
+		Assert.True(_Table.cards[4].config.locked && _Table.cards[6].config.containUpgrade);
 		Assert.DoesNotContain(_Table.cards, c => c.config.containPower);
 		Assert.Same(Panel("Tuto").transform, Panel("CardsTutorial_Step01").transform.parent);
 		Assert.Equal(0, _Manager.currentTuto2Step);
@@ -65,29 +84,49 @@ public class CardsTutorialTests
 	}
 
 	[Fact]
-	public void SavedProgressIsLoadedIntoTheRightStep()
+	public void ACardsRoomPlayedToItsExitDealsTheNextCardsAndSavesProgress()
 	{
 		StartStage(null);
-		scr_Avatar avatar = scr_GOList.Instance.avatar;
-		_Manager.SetRoomCompleted(0);
-		_Manager.SetRoomCompleted(1);
-		avatar.mobility.SetActive(avatar.mobility.dmgThrough, false, false);
-		avatar.keys = 3;
-		_Manager.m_WentInShop = true;
-		_Manager.m_AlreadyGotKeyFromShop = true;
-		_Manager.CardTutorial_OnStepEnd();
-		JSONObject saved = scr_SaveManager.instance.GetJson("CardTutorial_CompletedRooms");
-		Assert.True(saved.GetBoolean("TutoRoom_1") && saved.GetBoolean("JumpBought") && saved.GetBoolean("AlreadyGotKeyFromShop"));
-		Assert.False(saved.GetBoolean("TutoRoom_2"));
+		scr_Room room = scr_GOList.Instance.rooms[0];
+		Click(_Table.cards[0].gameObject);
+		Engine.Step();
+		Assert.Same(room, scr_GOList.Instance.currentActiveRoom);
+		Assert.True(room.nmeManager.enemyWaveLaunched);
+		Assert.Equal(room.GetComponentInChildren<wrp_SpawnPoint>().transform.position, scr_GOList.Instance.avatar.tr.position);
+		Assert.Equal(levelStateEnum.UnderworldLevel, scr_GameManager.Instance.currentGameState.currentLevelState);
+		Engine.Step(160);
+		Assert.Equal(0f, Time.timeScale);
+		Click(Panel("CardsTuto_FirstRoom").transform.Find("explanation/continueButton").gameObject);
+		Assert.Equal(1f, Time.timeScale);
 
+		ClearAndExit();
+		// Only the table's first deal waits for the shuffle.
+		Assert.True(_Table.cards[1].gameObject.activeSelf);
+		Engine.Step(265);
+		Assert.False(room.gameObject.activeSelf);
+		Assert.False(Panel("ExitUI").gameObject.activeSelf);
+		Assert.Equal(levelStateEnum.CardTable, scr_GameManager.Instance.currentGameState.currentLevelState);
+		Assert.Equal(new[] { 0, 1, 2 }, Dealt());
+		Assert.True(_Table.cards[0].greyMask.activeSelf);
+		Assert.True(scr_SaveManager.instance.GetJson("CardTutorial_CompletedRooms").GetBoolean("TutoRoom_0"));
+		Assert.NotNull(Panel("CardsTutorial_Step02"));
+		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void SavedProgressIsLoadedIntoTheRightStep()
+	{
+		JSONObject saved = Saved(0, 1);
+		saved.Add("JumpBought", true);
+		saved.Add("AlreadyGotKeyFromShop", true);
 		StartStage(saved);
-		avatar = scr_GOList.Instance.avatar;
+		scr_Avatar avatar = scr_GOList.Instance.avatar;
 		Assert.Equal(2, _Manager.currentTuto2Step);
 		Assert.True(avatar.mobility.dmgThrough.IsActive);
 		Assert.Equal(1, avatar.keys);
-		Assert.True(_Manager.m_WentInShop);
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, Dealt());
-		Assert.True(_Table.cards[2].greyMask.activeSelf);
+		Assert.True(_Table.cards[0].greyMask.activeSelf && _Table.cards[1].greyMask.activeSelf && _Table.cards[2].greyMask.activeSelf);
+		Assert.False(_Table.cards[1].config.enterable);
 		Assert.NotNull(Panel("CardsTutorial_Step03"));
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
@@ -97,11 +136,8 @@ public class CardsTutorialTests
 	{
 		StartStage(Saved(0));
 		Assert.Equal(new[] { 0, 1, 2 }, Dealt());
-		Assert.NotNull(Panel("CardsTutorial_Step02"));
 
-		_Manager.SetRoomCompleted(1);
-		_Manager.CardTutorial_OnStepEnd();
-		Engine.Step(300);
+		PlayRoom(1);
 		scr_Card card2 = _Table.cards[2];
 		Assert.True(card2.greyMask.activeSelf && card2.config.visited && !card2.config.enterable);
 		Assert.True(scr_SaveManager.instance.GetJson("CardTutorial_CompletedRooms").GetBoolean("TutoRoom_2"));
@@ -116,11 +152,15 @@ public class CardsTutorialTests
 		Assert.Contains("TutorialLastStep 6", scr_Analytic.Instance.events);
 		Assert.True(_Manager.CanCountFalseClick());
 
+		// Room 3 puts card 11, beyond the dealt cards, on the table.
+		PlayRoom(3);
+		Assert.True(_Table.cards[11].gameObject.activeSelf && _Table.cards[11].config.faceUp);
+
 		// Room IDs to cards: 3 is card 2, 4 card 3, 9 card 7, 13 card 8.
 		_Manager.SetRoomCompleted(7);
 		_Manager.SetRoomCompleted(8);
 		Assert.True(_Manager.GetCompletedStatus_CardsTutorialRoom(3));
-		Assert.False(_Manager.GetCompletedStatus_CardsTutorialRoom(4));
+		Assert.True(_Manager.GetCompletedStatus_CardsTutorialRoom(4));
 		Assert.True(_Manager.GetCompletedStatus_CardsTutorialRoom(9));
 		Assert.True(_Manager.GetCompletedStatus_CardsTutorialRoom(13));
 		Assert.False(_Manager.GetCompletedStatus_CardsTutorialRoom(7));
@@ -136,19 +176,24 @@ public class CardsTutorialTests
 		Assert.Same(Panel("Tuto").transform, Panel("Tutorial_SummonKey").transform.parent);
 		Assert.Contains("TutorialFailsafeTrigger CardTuto-KeyShop", scr_Analytic.Instance.events);
 
-		_Manager.AddFalseClick();
-		_Manager.AddFalseClick();
+		GameObject done = _Table.cards[0].gameObject;
+		Click(done);
+		Click(done);
 		scr_PanelManager.Instance.onCardTranslation = true;
-		_Manager.AddFalseClick();
+		Click(done);
 		scr_PanelManager.Instance.onCardTranslation = false;
 		Assert.Null(Panel("Tutorial_FailSafe_Misclick"));
 
-		_Manager.AddFalseClick();
+		Click(done);
 		Assert.Same(Panel("Tuto").transform, Panel("Tutorial_FailSafe_Misclick").transform.parent);
-		_Manager.HideFailsafePanels();
+		Assert.Null(scr_GOList.Instance.currentActiveRoom);
+
+		// Entering a room hides both failsafes.
+		Click(_Table.cards[3].gameObject);
 		Assert.False(Panel("Tutorial_FailSafe_Misclick").gameObject.activeSelf);
+		Assert.False(Panel("Tutorial_SummonKey").gameObject.activeSelf);
 		for (int i = 0; i < 3; i++)
-			_Manager.AddFalseClick();
+			Click(done);
 		Assert.Single(scr_Analytic.Instance.events, e => e == "TutorialFailsafeTrigger CardTuto-Misclick");
 	}
 
@@ -166,16 +211,23 @@ public class CardsTutorialTests
 	}
 
 	[Fact]
-	public void FinishingTheTutorialGrantsResourcesAndCleansUp()
+	public void RoomSevenFindsTheRuneAndTheReturnButtonEndsTheTutorial()
 	{
-		StartStage(null);
-		_Manager.SpawnLastHitManager();
-		Engine.Step(70);
-		Assert.NotNull(Panel("LastHit_Tuto"));
+		StartStage(Saved(0, 1));
 		scr_ResourceManager resources = scr_ResourceManager.Instance;
+		GameObject returnButton = _Table.GetComponentInChildren<scr_Button_ReturnLobby>().button;
+		PlayRoom(3);
+		Assert.NotNull(Panel("LastHit_Tuto"));
+		PlayRoom(6);
+		Assert.True(_Table.cards[7].config.faceUp);
+		Assert.False(returnButton.activeSelf);
 
-		_Manager.FinishingCardsTutorial();
+		PlayRoom(7);
+		Assert.Equal(1, scr_GameManager.bossRuneFound);
+		Assert.True(returnButton.activeSelf);
+		Click(returnButton);
 		Engine.Step();
+		Assert.Equal(levelStateEnum.Lobby, scr_GameManager.Instance.currentGameState.currentLevelState);
 		Assert.Equal(new[] { 100, 2, 3 }, new[] { resourceType.Mana, resourceType.Key, resourceType.Power }.Select(resources.GetResource));
 		Assert.True(scr_PanelManager.Instance.GetPanelLevel().hudComponents.talentMenButton.activeSelf);
 		Assert.False(_Table.gameObject.activeSelf);
@@ -187,7 +239,7 @@ public class CardsTutorialTests
 		Assert.False(_Manager);
 		Assert.Equal(1, scr_StatsManager.Instance.GetStat("TutorialCompleted", achievementPeriod.Global, CharacterEnum.All));
 		Assert.True(scr_SaveManager.instance.GetBool("CardsTutorialCompleted", false) && scr_SaveManager.instance.GetBool("DifficultyUnlocked_Aeon_1", false));
-		Assert.Equal(scr_DataManager.Instance.tablePopulation, scr_ResourceManager.Instance.currentLevel.roomConfigList.Select(c => c.roomType));
+		Assert.Equal(scr_DataManager.Instance.tablePopulation, resources.currentLevel.roomConfigList.Select(c => c.roomType));
 
 		// With the master key, no keys are given.
 		scr_PowerInfoManager.instance.passive.SetActive(scr_PowerInfoManager.instance.passive.masterKey, false, false);

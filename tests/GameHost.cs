@@ -1,3 +1,4 @@
+using Boomlagoon.JSON;
 using StandIn;
 using UnityEngine;
 
@@ -10,5 +11,20 @@ static class GameHost
 		GameObject managers = Object.Instantiate(Resources.Load("Managers")) as GameObject;
 		Engine.Step();
 		return managers;
+	}
+
+	// The way into the lobby in cards-tutorial mode at the controls tutorial's end, with the progress
+	// a former session saved; the lobby is entered over the next frames.
+	public static scr_TutorialManager StartCardsTutorial(JSONObject saved)
+	{
+		Start();
+		if (saved != null)
+			scr_SaveManager.instance.SetJson("CardTutorial_CompletedRooms", saved);
+		Object.Instantiate(Resources.Load("Tutorial"));
+		scr_TutorialManager manager = scr_TutorialManager.Instance;
+		manager.SetSkipToCardTuto();
+		Engine.Step();
+		manager.StartGameInCardsTutorialMode();
+		return manager;
 	}
 }
