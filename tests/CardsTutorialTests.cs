@@ -80,6 +80,10 @@ public class CardsTutorialTests
 		Assert.Equal(0, _Manager.currentTuto2Step);
 		Assert.False(_Manager.cardTableShuffling);
 		Assert.False(scr_GOList.Instance.avatar.mobility.dmgThrough.IsActive);
+		Assert.False(_Manager.TriedNewGlyph);
+		Engine.PressAction("Glyph");
+		Engine.Step();
+		Assert.True(_Manager.TriedNewGlyph);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
