@@ -81,11 +81,27 @@ public class scr_Card : MonoBehaviour
 		if (card == 0)
 			tuto.PopCardsTutorial_FirstRoomPanel();
 		else if (card == 4)
+		{
 			tuto.PopCardsTutorial_BossRoomPanel();
+			tuto.StartCoroutine(ShowBossRoomPanelCo(tuto));
+		}
 		else if (card == 3)
 			tuto.SpawnLastHitManager();
 		if (config.roomType == roomTypeEnum.Shop)
 			tuto.m_WentInShop = true;
+	}
+
+	// Card 4's lesson panel, over the pause that PopCardsTutorial_BossRoomPanel sets while that lesson
+	// is not done; its Continue ends the pause.
+	static IEnumerator ShowBossRoomPanelCo(scr_TutorialManager tuto)
+	{
+		if (tuto.lastRoomTutoAlreadyCompleted || tuto.getTutoRoomCompleted[4])
+			yield break;
+
+		while (Time.timeScale > 0f)
+			yield return null;
+
+		scr_PanelManager.Instance.AddPanel("CardsTuto_BossRoom", scr_PanelManager.Instance.GetOrAddPanel("Tuto").gameObject);
 	}
 
 	public void BecomeGrey()

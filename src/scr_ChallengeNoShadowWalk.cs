@@ -4,9 +4,23 @@ using UnityEngine;
 using LoF;
 
 /// <summary>
-/// Shadow walking fails it; the avatar has no shadow walk in this fragment, so it is won with the
-/// room's fight.
+/// Failed as soon as the avatar shadow walks.
 /// </summary>
 public class scr_ChallengeNoShadowWalk : scr_Challenge
 {
+	int _StartShadowWalks;
+
+	public override void Init(scr_Room room)
+	{
+		base.Init(room);
+		_StartShadowWalks = scr_UserInput.Instance.shadowWalkCount;
+	}
+
+	protected override void Tick()
+	{
+		if (scr_UserInput.Instance.shadowWalkCount > _StartShadowWalks)
+		{
+			Fail();
+		}
+	}
 }

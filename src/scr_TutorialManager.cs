@@ -338,6 +338,15 @@ public class scr_TutorialManager : MonoBehaviour
         // NoobMode difficulty for the tutorial.
         _AvatarScr = scr_GOList.Instance.GetCurrentAvatarScript();
         scr_GameManager.Instance.difficulty = Difficulty.NoobMode;
+
+        // A saved controls stage is not played again: the loading panel goes and the card stage
+        // starts in the lobby, where its saved progress is loaded.
+        if (scr_DevManager.Instance.enableLoadAndSave && scr_SaveManager.instance.GetBool("ControlsTutorialCompleted", false))
+        {
+            SetSkipToCardTuto();
+            scr_PanelManager.Instance.DeletePanel("StartTutoLoading");
+            StartGameInCardsTutorialMode();
+        }
     }
 
     private void Start()
@@ -1558,7 +1567,7 @@ public class scr_TutorialManager : MonoBehaviour
 
             PauseTheTime(true);
 
-            scr_PanelManager.Instance.AddPanel("CardsTuto_FirstRoom");
+            scr_PanelManager.Instance.AddPanel("CardsTuto_FirstRoom", scr_PanelManager.Instance.GetOrAddPanel("Tuto").gameObject);
         }
     }
 

@@ -46,7 +46,7 @@ public class scr_Tutorial_PhaseBase : MonoBehaviour
 
 		if (showStartUpExplicativePanel)
 		{
-			scr_PanelManager.Instance.AddPanel("Phase " + t_Phase);
+			scr_PanelManager.Instance.AddPanel("Phase " + t_Phase, scr_PanelManager.Instance.GetOrAddPanel("Tuto").gameObject);
 			Manager.PauseTheTime(true);
 		}
 	}

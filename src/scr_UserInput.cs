@@ -14,6 +14,8 @@ public class scr_UserInput : MonoBehaviour
 	public bool glyphsSuspended;
 	public bool mobilitySuspended;
 	public bool offensiveSuspended;
+	// The shadow walks read so far; a no-shadow-walk challenge fails on one more.
+	public int shadowWalkCount;
 	// The frame of the last PauseControllers: input is ready again from the next frame (nothing is held here).
 	int _PauseFrame = -1;
 
@@ -23,10 +25,10 @@ public class scr_UserInput : MonoBehaviour
 	}
 
 	// Rewired player 0's actions, one a kind: a move, the basic attack, a glyph, a shadow walk. The
-	// tutorial counts them where it teaches them.
+	// tutorial counts them where it teaches them. Nothing is read while the avatar's controls are paused.
 	void Update()
 	{
-		if (controllersPaused)
+		if (controllersPaused || scr_GOList.Instance.GetCurrentAvatarScript().GetOnPauseControls())
 			return;
 
 		Rewired.Player player = ReInput.players.GetPlayer(0);
@@ -39,12 +41,25 @@ public class scr_UserInput : MonoBehaviour
 		if (player.GetButtonDown("Glyph") && !glyphsSuspended)
 		{
 			if (mode == InTutorialEnum.ControlsTutorial)
+			{
+				tuto.amountOfGlyphShootedThisPhase++;
 				tuto.amountOfSucceededGlyphThisPhase++;
+			}
 			else if (mode == InTutorialEnum.CardsTutorial)
+			{
 				tuto.TriedNewGlyph = true;
+				// A room whose fight is over is asked again for the exit that it held back for a glyph.
+				scr_Room room = scr_GOList.Instance.currentActiveRoom;
+				if (room && room.gameObject.activeSelf && room.myConfig.visited)
+					room.ActivateEndButton();
+			}
 		}
-		if (player.GetButtonDown("ShadowWalk") && !mobilitySuspended && mode == InTutorialEnum.ControlsTutorial)
-			tuto.amountOfSucceededShadowWalkThisPhase++;
+		if (player.GetButtonDown("ShadowWalk") && !mobilitySuspended)
+		{
+			shadowWalkCount++;
+			if (mode == InTutorialEnum.ControlsTutorial)
+				tuto.amountOfSucceededShadowWalkThisPhase++;
+		}
 	}
 
 	public bool GetControlsArePaused()

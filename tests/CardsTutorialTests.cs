@@ -73,6 +73,7 @@ public class CardsTutorialTests
 		Assert.Equal("Shop", scr_GOList.Instance.rooms[5].roomTemplate);
 		Assert.Equal("config_1_Tuto_1", scr_GOList.Instance.rooms[0].nmeConfig);
 		Assert.Equal(new[] { 0 }, Dealt());
+		Assert.Null(Panel("StartTutoLoading"));
 		Assert.False(_Table.cards[0].config.faceDown);
 		Assert.True(_Table.cards[4].config.locked && _Table.cards[6].config.containUpgrade);
 		Assert.DoesNotContain(_Table.cards, c => c.config.containPower);
@@ -226,6 +227,22 @@ public class CardsTutorialTests
 		Assert.True(_Table.cards[7].config.faceUp);
 		Assert.False(returnButton.activeSelf);
 
+		// Card 4: its lesson pauses until Continue; its exit waits for a glyph, tried after the kills.
+		Click(_Table.cards[4].gameObject);
+		Engine.Step(5);
+		Assert.Equal(0f, Time.timeScale);
+		Click(Panel("CardsTuto_BossRoom").transform.Find("explanation/continueButton").gameObject);
+		Assert.Equal(1f, Time.timeScale);
+		foreach (scr_NmeMain nme in scr_GOList.Instance.nmes.ToArray())
+			nme.ReceiveHit(new HitData(false, 1000, false, false, false, Vector3.zero, null, "test"));
+		Engine.Step(100);
+		Assert.False(Panel("ExitUI").gameObject.activeSelf);
+		Engine.PressAction("Glyph");
+		Engine.Step();
+		Click(Panel("ExitUI").transform.Find("exitButton").gameObject);
+		Engine.Step(300);
+		Assert.True(_Table.cards[9].gameObject.activeSelf);
+
 		PlayRoom(7);
 		Assert.Equal(1, scr_GameManager.bossRuneFound);
 		Assert.True(returnButton.activeSelf);
@@ -237,6 +254,7 @@ public class CardsTutorialTests
 		Assert.False(_Table.gameObject.activeSelf);
 		Assert.Equal(InTutorialEnum.NotInTutorial, scr_GameManager.Instance.inTutorial);
 		Assert.Null(Panel("Tuto"));
+		Assert.Null(Panel("CardsTuto_BossRoom"));
 		Assert.Null(Panel("LastHit_Tuto"));
 		Assert.False(scr_LastHit_Tutorial_Manager.Instance);
 		Assert.Null(scr_TutorialManager.Instance);

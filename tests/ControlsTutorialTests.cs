@@ -124,7 +124,10 @@ public class ControlsTutorialTests
 		ClearZones(new Vector3(14, 0, 20), new Vector3(6, 0, 40));
 		Assert.Equal(4, manager.currentPhase);
 		Click(panels.GetPanel("Phase 4"), "explanation/continueButton");
-		Press("Glyph", 2);
+		Press("Glyph");
+		Engine.Step();
+		Assert.NotNull(tuto.m_TapTarget_A);
+		Press("Glyph");
 		Engine.Step();
 		Assert.Equal(5, manager.currentPhase);
 		Press("ShadowWalk", 2);
@@ -139,6 +142,8 @@ public class ControlsTutorialTests
 		Assert.IsType<scr_Lobby>(scr_GameManager.Instance.currentGameState);
 		Assert.Equal(0, manager.currentPhase);
 		Assert.Null(GameObject.Find("TutorialContainer"));
+		// The phase panels go with the "Tuto" panel at the tutorial's end.
+		Assert.Same(panels.GetPanel("Tuto").transform, phase1.transform.parent);
 		Assert.InRange(avatar.tr.position.z, 95f, 100f);
 		Assert.True(scr_SaveManager.instance.GetBool("ControlsTutorialCompleted", false));
 		scr_HudComponents hud = panels.GetPanelLevel().hudComponents;
@@ -171,6 +176,15 @@ public class ControlsTutorialTests
 		input.SetOffensiveSuspend(true, false);
 		Press("Attack");
 		Assert.Equal(0, manager.amountOfBasicShootedThisPhase);
+	}
+
+	[Fact]
+	public void AMoveUnderThePhaseExplanationCountsNothing()
+	{
+		scr_TutorialManager manager = StartTutorial(1);
+		Assert.Equal(0f, Time.timeScale);
+		Press("Move");
+		Assert.Equal(0, manager.GetTimedInputCount());
 	}
 
 	[Fact]

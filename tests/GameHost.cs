@@ -13,18 +13,21 @@ static class GameHost
 		return managers;
 	}
 
-	// The way into the lobby in cards-tutorial mode at the controls tutorial's end, with the progress
-	// a former session saved; the lobby is entered over the next frames.
+	// A save with the controls stage done and the card progress a former session saved: a character
+	// picked on the title screen leads through the loading panel to the "Tutorial" scene (the host
+	// instantiates what it holds), and from there to the lobby in cards-tutorial mode.
 	public static scr_TutorialManager StartCardsTutorial(JSONObject saved)
 	{
 		Start();
+		scr_SaveManager.instance.SetBool("ControlsTutorialCompleted", true);
 		if (saved != null)
 			scr_SaveManager.instance.SetJson("CardTutorial_CompletedRooms", saved);
+		scr_PanelManager.Instance.AddPanel("TitleScreen");
+		Engine.Step(3);
+		UICamera.Notify(scr_PanelManager.Instance.GetPanel("3DCards_CharacterSelection").transform.Find("cards/Aeon").gameObject, "OnClick", null);
+		while (!Engine.LoadedScenes.Contains("Tutorial"))
+			Engine.Step();
 		Object.Instantiate(Resources.Load("Tutorial"));
-		scr_TutorialManager manager = scr_TutorialManager.Instance;
-		manager.SetSkipToCardTuto();
-		Engine.Step();
-		manager.StartGameInCardsTutorialMode();
-		return manager;
+		return scr_TutorialManager.Instance;
 	}
 }

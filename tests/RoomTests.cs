@@ -198,4 +198,19 @@ public class RoomTests
 		Assert.False(avatar.infiniteCharge);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
+
+	[Fact]
+	public void AShadowWalkDuringTheFightFailsANoShadowWalkRoom()
+	{
+		GameHost.Start();
+		scr_GameManager.levelIndex = 1;
+		scr_Room room = MakeRoom(new scr_RoomConfig(1) { containChallenge = true, challengeType = challengeTypeEnum.NoShadowWalk });
+		Enter(room);
+		scr_GOList.Instance.avatar.ArriveInRoom();
+		Engine.Step(2);
+		Assert.False(room.roomChallenge.ended);
+		Engine.PressAction("ShadowWalk");
+		Engine.Step(2);
+		Assert.True(room.roomChallenge.failed && room.endButtonActivated);
+	}
 }
