@@ -933,10 +933,8 @@ public class scr_TutorialManager : MonoBehaviour
 
     public void HideHelpButton()
     {
-        // Reads the flag from phases[currentPhase], one entry past the active phase's
-        // phases[currentPhase - 1]. For currentPhase 3 it checks the fourth phase, then looks up
-        // the panel "Phase 3".
-        if (!phases[currentPhase].showStartUpExplicativePanel)
+        // Called by the ending phase while currentPhase is still its 1-based number.
+        if (!phases[currentPhase - 1].showStartUpExplicativePanel)
             return;
 
         UIPanel t_TutoPanel = scr_PanelManager.Instance.GetPanel("Phase " + currentPhase);

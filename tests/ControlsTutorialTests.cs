@@ -108,6 +108,7 @@ public class ControlsTutorialTests
 
 		// Phase 2: the basic attack, and its two enemies to kill.
 		Assert.Equal(2, manager.currentPhase);
+		Assert.False(phase1.transform.Find("helpButton").gameObject.activeSelf);
 		Assert.True(nme.gameObject.activeInHierarchy);
 		Assert.Equal(2, scr_GOList.Instance.nmes.Count);
 		Assert.False(input.basicAttackSuspended);
@@ -123,13 +124,16 @@ public class ControlsTutorialTests
 		Assert.Equal(3, manager.currentPhase);
 		ClearZones(new Vector3(14, 0, 20), new Vector3(6, 0, 40));
 		Assert.Equal(4, manager.currentPhase);
-		Click(panels.GetPanel("Phase 4"), "explanation/continueButton");
+		UIPanel phase4 = panels.GetPanel("Phase 4");
+		Click(phase4, "explanation/continueButton");
+		Assert.True(phase4.transform.Find("helpButton").gameObject.activeSelf);
 		Press("Glyph");
 		Engine.Step();
 		Assert.NotNull(tuto.m_TapTarget_A);
 		Press("Glyph");
 		Engine.Step();
 		Assert.Equal(5, manager.currentPhase);
+		Assert.False(phase4.transform.Find("helpButton").gameObject.activeSelf);
 		Press("ShadowWalk", 2);
 		Engine.Step();
 		Assert.Equal(6, manager.currentPhase);
