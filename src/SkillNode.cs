@@ -46,7 +46,7 @@ public class SkillNode: IComparable<SkillNode>
     {
         // A node with no parent list sorts after any node that has one.
         if(this.parentList == null)
-            return 1;
+            return compared.parentList == null ? this.id.CompareTo(compared.id) : 1;
         if(compared.parentList == null)
             return -1;
         int up = parentList.Count.CompareTo(compared.parentList.Count);

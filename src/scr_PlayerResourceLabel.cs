@@ -213,7 +213,8 @@ public class scr_PlayerResourceLabel : MonoBehaviour
         StopAllCoroutines();
         if(label != null){
             label.fontSize = normalLabelFontSize;
-            label.text = scr_ResourceManager.Instance.GetResource(type).ToString();
+            _CurrentShownResourceQuantity = scr_ResourceManager.Instance.GetResource(type);
+            label.text = _CurrentShownResourceQuantity.ToString();
             StopFX();
         }
     }

@@ -126,12 +126,11 @@ public class scr_ResourceLabel : MonoBehaviour
     {
         if(timer)
         {
-            int minutes = Mathf.FloorToInt(input / 100f);
-            int seconds = input-minutes*100;
+            int minutes = Mathf.Abs(input) / 100;
+            int seconds = Mathf.Abs(input)-minutes*100;
             
-            // Minutes use one digit here: 125 shows "+1:25"; the plus sign is added only for
-            // positive input.
-            addedResourceLabel.text = (input > 0 ? "+" : string.Empty) + string.Format("{0:0}:{1:00}", minutes, seconds);
+            // Minutes use one digit here: 125 shows "+1:25" and -125 "-1:25".
+            addedResourceLabel.text = (input > 0 ? "+" : input < 0 ? "-" : string.Empty) + string.Format("{0:0}:{1:00}", minutes, seconds);
         }
         else
         {

@@ -9,6 +9,7 @@
  * rooms. Dev-manager flags switch selection to forced test rooms or to walking every combat
  * template and config in order.
  */
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using System.Collections.Generic;
@@ -525,17 +526,17 @@ public class scr_RoomGenerator
                 {
                     default:
                     case combatType.Easy:
-                        // The walk ends once _TemplateID + 1 reaches the candidate count; with 3
-                        // candidates that happens when _TemplateID becomes 2.
-                        if (_TemplateID + 1 >= _PossibleEasyTemplate.Count) SetAllCombatMade();
+                        // The walk ends once _TemplateID reaches the candidate count; with 3
+                        // candidates that happens when _TemplateID becomes 3.
+                        if (_TemplateID >= _PossibleEasyTemplate.Count) SetAllCombatMade();
                         break;
 
                     case combatType.Medium:
-                        if (_TemplateID + 1 >= _PossibleMediumTemplate.Count) SetAllCombatMade();
+                        if (_TemplateID >= _PossibleMediumTemplate.Count) SetAllCombatMade();
                         break;
 
                     case combatType.Hard:
-                        if (_TemplateID + 1 >= _PossibleHardTemplate.Count) SetAllCombatMade();
+                        if (_TemplateID >= _PossibleHardTemplate.Count) SetAllCombatMade();
                         break;
                 }
             }
@@ -688,15 +689,15 @@ public class scr_RoomGenerator
             string name = parameters[0];
             // Template positions are relative to the room, so the room's world position is added;
             // rotation and scale are used as read.
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
-            scale.x = float.Parse(parameters[7]);
-            scale.y = float.Parse(parameters[8]);
-            scale.z = float.Parse(parameters[9]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
+            scale.x = float.Parse(parameters[7], CultureInfo.InvariantCulture);
+            scale.y = float.Parse(parameters[8], CultureInfo.InvariantCulture);
+            scale.z = float.Parse(parameters[9], CultureInfo.InvariantCulture);
 
             _CurrentlyCreatedRoomScript._SceneryToLoads.Add(new ToLoad(name, "Mdl_/Static_Scenery/", pos, rot, scale));
 
@@ -742,12 +743,12 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -757,7 +758,7 @@ public class scr_RoomGenerator
             // 2 lightmaps and this room 3, the total is 5, so local index 1 becomes 1 + 5 − 3 = 3.
             // Only the first child Renderer is set.
             obj.GetComponentInChildren<Renderer>().lightmapIndex = int.Parse(parameters[7]) + _LightmapIndexCount - _LightmapCountForThisRoom;
-            obj.GetComponentInChildren<Renderer>().lightmapScaleOffset = new Vector4(float.Parse(parameters[8]), float.Parse(parameters[9]), float.Parse(parameters[10]), float.Parse(parameters[11]));
+            obj.GetComponentInChildren<Renderer>().lightmapScaleOffset = new Vector4(float.Parse(parameters[8], CultureInfo.InvariantCulture), float.Parse(parameters[9], CultureInfo.InvariantCulture), float.Parse(parameters[10], CultureInfo.InvariantCulture), float.Parse(parameters[11], CultureInfo.InvariantCulture));
             obj.transform.parent = animsceneryRoot.transform;
             obj.name = "mdl_AnimScenery_" + count;
 
@@ -802,12 +803,12 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -866,12 +867,12 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -933,15 +934,15 @@ public class scr_RoomGenerator
             Vector3 rot = Vector3.zero;
             Vector3 scale = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
-            scale.x = float.Parse(parameters[7]);
-            scale.y = float.Parse(parameters[8]);
-            scale.z = float.Parse(parameters[9]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
+            scale.x = float.Parse(parameters[7], CultureInfo.InvariantCulture);
+            scale.y = float.Parse(parameters[8], CultureInfo.InvariantCulture);
+            scale.z = float.Parse(parameters[9], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -990,12 +991,12 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -1050,19 +1051,19 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters[0];
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             obj = Object.Instantiate(Resources.Load("Mdl_/Projectors/" + name), pos, Quaternion.Euler(rot)) as GameObject;
             obj.name = name;
-            obj.GetComponent<Projector>().nearClipPlane = float.Parse(parameters[7]);
-            obj.GetComponent<Projector>().farClipPlane = float.Parse(parameters[8]);
-            obj.GetComponent<Projector>().fieldOfView = float.Parse(parameters[9]);
-            obj.GetComponent<Projector>().aspectRatio = float.Parse(parameters[10]);
+            obj.GetComponent<Projector>().nearClipPlane = float.Parse(parameters[7], CultureInfo.InvariantCulture);
+            obj.GetComponent<Projector>().farClipPlane = float.Parse(parameters[8], CultureInfo.InvariantCulture);
+            obj.GetComponent<Projector>().fieldOfView = float.Parse(parameters[9], CultureInfo.InvariantCulture);
+            obj.GetComponent<Projector>().aspectRatio = float.Parse(parameters[10], CultureInfo.InvariantCulture);
             obj.GetComponent<Projector>().ignoreLayers = int.Parse(parameters[11]);
 
             obj.transform.parent = lightsRoot.transform;
@@ -1108,12 +1109,12 @@ public class scr_RoomGenerator
             GameObject obj;
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
-            pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters[4]);
-            rot.y = float.Parse(parameters[5]);
-            rot.z = float.Parse(parameters[6]);
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             obj = new GameObject();
             Light light = obj.AddComponent<Light>();
@@ -1129,14 +1130,14 @@ public class scr_RoomGenerator
                     light.type = LightType.Area;
                     // Colour tokens are stored in reverse: token 10 is red, 9 green, 8 blue and 7
                     // alpha.
-                    light.color = new Color(float.Parse(parameters[10]), float.Parse(parameters[9]), float.Parse(parameters[8]), float.Parse(parameters[7]));
-                    light.intensity = float.Parse(parameters[11]) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
+                    light.color = new Color(float.Parse(parameters[10], CultureInfo.InvariantCulture), float.Parse(parameters[9], CultureInfo.InvariantCulture), float.Parse(parameters[8], CultureInfo.InvariantCulture), float.Parse(parameters[7], CultureInfo.InvariantCulture));
+                    light.intensity = float.Parse(parameters[11], CultureInfo.InvariantCulture) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
                     break;
 
                 case ("1"): // Directional Light
                     light.type = LightType.Directional;
-                    light.color = new Color(float.Parse(parameters[10]), float.Parse(parameters[9]), float.Parse(parameters[8]), float.Parse(parameters[7]));
-                    light.intensity = float.Parse(parameters[11]) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
+                    light.color = new Color(float.Parse(parameters[10], CultureInfo.InvariantCulture), float.Parse(parameters[9], CultureInfo.InvariantCulture), float.Parse(parameters[8], CultureInfo.InvariantCulture), float.Parse(parameters[7], CultureInfo.InvariantCulture));
+                    light.intensity = float.Parse(parameters[11], CultureInfo.InvariantCulture) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
                     // Directional lines with a token 12 must also have tokens 13 and 14 for shadow
                     // type, strength and bias; shorter lines get hard shadows at strength 0.8.
                     if (parameters.Count > 12)
@@ -1145,8 +1146,8 @@ public class scr_RoomGenerator
                         // the template says.
                         if (scr_GameManager.levelIndex == 6 && !multiLight) light.shadows = LightShadows.None;
                         else light.shadows = (LightShadows)(int.Parse(parameters[12]));
-                        light.shadowStrength = float.Parse(parameters[13]);
-                        light.shadowBias = float.Parse(parameters[14]);
+                        light.shadowStrength = float.Parse(parameters[13], CultureInfo.InvariantCulture);
+                        light.shadowBias = float.Parse(parameters[14], CultureInfo.InvariantCulture);
                     }
 
                     else
@@ -1160,17 +1161,17 @@ public class scr_RoomGenerator
 
                 case ("2"): // Point Light
                     light.type = LightType.Point;
-                    light.color = new Color(float.Parse(parameters[10]), float.Parse(parameters[9]), float.Parse(parameters[8]), float.Parse(parameters[7]));
-                    light.intensity = float.Parse(parameters[11]) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
-                    light.range = float.Parse(parameters[12]);
+                    light.color = new Color(float.Parse(parameters[10], CultureInfo.InvariantCulture), float.Parse(parameters[9], CultureInfo.InvariantCulture), float.Parse(parameters[8], CultureInfo.InvariantCulture), float.Parse(parameters[7], CultureInfo.InvariantCulture));
+                    light.intensity = float.Parse(parameters[11], CultureInfo.InvariantCulture) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
+                    light.range = float.Parse(parameters[12], CultureInfo.InvariantCulture);
 
                     break;
 
                 case ("3"): // Spot Light
                     light.type = LightType.Spot;
-                    light.color = new Color(float.Parse(parameters[10]), float.Parse(parameters[9]), float.Parse(parameters[8]), float.Parse(parameters[7]));
-                    light.intensity = float.Parse(parameters[11]) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
-                    light.spotAngle = float.Parse(parameters[12]);
+                    light.color = new Color(float.Parse(parameters[10], CultureInfo.InvariantCulture), float.Parse(parameters[9], CultureInfo.InvariantCulture), float.Parse(parameters[8], CultureInfo.InvariantCulture), float.Parse(parameters[7], CultureInfo.InvariantCulture));
+                    light.intensity = float.Parse(parameters[11], CultureInfo.InvariantCulture) * (multiLight ? scr_RenderSettings.Instance.lightRatioPC : 1f);
+                    light.spotAngle = float.Parse(parameters[12], CultureInfo.InvariantCulture);
                     break;
             }
             // Any other type code leaves the Light with its component defaults, yet it is still
@@ -1224,12 +1225,12 @@ public class scr_RoomGenerator
                         Vector3 pos = Vector3.zero;
                         Vector3 rot = Vector3.zero;
                         string name = parameters[0];
-                        pos.x = float.Parse(parameters[1]) + room.transform.position.x;
-                        pos.y = float.Parse(parameters[2]) + room.transform.position.y;
-                        pos.z = float.Parse(parameters[3]) + room.transform.position.z;
-                        rot.x = float.Parse(parameters[4]);
-                        rot.y = float.Parse(parameters[5]);
-                        rot.z = float.Parse(parameters[6]);
+                        pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+                        pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+                        pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+                        rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+                        rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+                        rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
                         Quaternion rotation = Quaternion.identity;
                         rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -1267,12 +1268,12 @@ public class scr_RoomGenerator
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
             string name = parameters2[0];
-            pos.x = float.Parse(parameters2[1]) + room.transform.position.x;
-            pos.y = float.Parse(parameters2[2]) + room.transform.position.y;
-            pos.z = float.Parse(parameters2[3]) + room.transform.position.z;
-            rot.x = float.Parse(parameters2[4]);
-            rot.y = float.Parse(parameters2[5]);
-            rot.z = float.Parse(parameters2[6]);
+            pos.x = float.Parse(parameters2[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters2[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters2[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters2[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters2[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters2[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -1318,7 +1319,7 @@ public class scr_RoomGenerator
 
             for (int i = 0; i < aiCount; i++)
             {
-                float height = float.Parse(split[(7 + i * 4)]);
+                float height = float.Parse(split[(7 + i * 4)], CultureInfo.InvariantCulture);
                 if (Mathf.Abs(height) > 0.1f)
                 {
                     if (!start)

@@ -103,7 +103,7 @@ public class scr_ShootTrap : scr_Trap
 			return;
 		}
 		
-		scr_GOList.Instance.GetCurrentAvatarScript().onAvatarDie -= AvatarDie;
+		_AvaScr.onAvatarDie -= AvatarDie;
 		
 		_CurrentNmeMainList = new List<scr_NmeMain>();
 		_PlayerOnTrap = false;
@@ -146,6 +146,18 @@ public class scr_ShootTrap : scr_Trap
 		StopAllCoroutines();
 		_Shooting = false;
 		_TimeSinceLastActive = timedActivation ? 0 : delayBetweenActivations;
+		
+		if (_WarningFX)
+		{
+			scr_Pooler.instance.ReturnFXToPool(_WarningFX);
+			_WarningFX = null;
+		}
+		
+		if (_ActiveFX)
+		{
+			scr_Pooler.instance.ReturnFXToPool(_ActiveFX);
+			_ActiveFX = null;
+		}
 		// Clears the animator bool a second time 0.1 s later.
 		StartCoroutine(AvatarDieCo());
 	}
@@ -440,6 +452,7 @@ public class scr_ShootTrap : scr_Trap
 			if (projectile == null || projectile.Equals(null))
 			{
 				Debug.LogError("ERROR 53b : OBS : " + gameObject.name + " Projectile is missing");
+				_Shooting = false;
 				yield break;
 			}
 			
@@ -448,6 +461,7 @@ public class scr_ShootTrap : scr_Trap
 			if (!proj)
 			{
 				Debug.LogError("ERROR 54b : OBS : " + gameObject.name + " Cannot create it's projectile");
+				_Shooting = false;
 				yield break;
 			}
 			
@@ -497,6 +511,7 @@ public class scr_ShootTrap : scr_Trap
 		}
 		
 		Vector3 targetDir = targetPos - targetTr.position;
+		targetDir.y = 0;
 		
 		targetDir.Normalize();
 		

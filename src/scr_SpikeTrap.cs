@@ -37,10 +37,9 @@ public class scr_SpikeTrap : scr_Trap
 	/// </summary>
 	private int _ActualNmesOnTrap;
 	/// <summary>
-	/// Static, so it is shared by every spike trap, and any trap's OnDisable replaces it for all of
-	/// them.
+	/// Nmes on this trap still within their delay; OnDisable replaces it.
 	/// </summary>
-	private static List<scr_NmeMain> _DelayedNmeList = new List<scr_NmeMain>();
+	private List<scr_NmeMain> _DelayedNmeList = new List<scr_NmeMain>();
 	private bool NmeOnTrap
 	{
 		get

@@ -12,6 +12,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 /// <summary>
@@ -680,7 +681,6 @@ public class scr_TutorialManager : MonoBehaviour
                 List<string> t_argForAggZone = new List<string>();
 
                 // A line needs at least 5 + 4N tokens, or the index reads below run past the end.
-                // float.Parse here uses the current culture's decimal separator.
                 string[] t_lineData = t_line.Split(' ');
 
                 for (int t_I = 0; t_I < t_lineData.Length; t_I++)
@@ -692,9 +692,9 @@ public class scr_TutorialManager : MonoBehaviour
 
                 // Only the zone centre is offset by tutorialRoom's position. Enemy positions are
                 // stored exactly as written in the file.
-                t_AggZonePos.x = float.Parse(t_argForAggZone[1]) + tutorialRoom.transform.position.x;
-                t_AggZonePos.y = float.Parse(t_argForAggZone[2]) + tutorialRoom.transform.position.y;
-                t_AggZonePos.z = float.Parse(t_argForAggZone[3]) + tutorialRoom.transform.position.z;
+                t_AggZonePos.x = float.Parse(t_argForAggZone[1], CultureInfo.InvariantCulture) + tutorialRoom.transform.position.x;
+                t_AggZonePos.y = float.Parse(t_argForAggZone[2], CultureInfo.InvariantCulture) + tutorialRoom.transform.position.y;
+                t_AggZonePos.z = float.Parse(t_argForAggZone[3], CultureInfo.InvariantCulture) + tutorialRoom.transform.position.z;
 
                 // The fallback prefab is written back into the field, so later calls skip the
                 // lookup.
@@ -720,7 +720,7 @@ public class scr_TutorialManager : MonoBehaviour
                     AggroedNME t_nmeInfo = new AggroedNME();
 
                     t_nmeInfo.nameForLoading = t_argForAggZone[5 + (t_I * 4)];
-                    t_nmeInfo.position = new Vector3(float.Parse(t_argForAggZone[6 + (t_I * 4)]), float.Parse(t_argForAggZone[7 + (t_I * 4)]), float.Parse(t_argForAggZone[8 + (t_I * 4)]));
+                    t_nmeInfo.position = new Vector3(float.Parse(t_argForAggZone[6 + (t_I * 4)], CultureInfo.InvariantCulture), float.Parse(t_argForAggZone[7 + (t_I * 4)], CultureInfo.InvariantCulture), float.Parse(t_argForAggZone[8 + (t_I * 4)], CultureInfo.InvariantCulture));
 
                     t_AggroScript.nmeListToSpawn.Add(t_nmeInfo);
 
@@ -2130,8 +2130,8 @@ public class scr_TutorialManager : MonoBehaviour
             m_MisclickPanel_AlreadyPopped = true;
         }
 
-        // The count restarts from zero once the panel has been created.
-        if (_MisclickPanel != null)
+        // The count restarts from zero while the panel is shown.
+        if (_MisclickPanel != null && _MisclickPanel.gameObject.activeSelf)
             m_FalseCardClickAmount = 0;
     }
 

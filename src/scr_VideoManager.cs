@@ -236,12 +236,12 @@ public class scr_VideoManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Pauses on focus loss and resumes on focus gain, only while a video plays and not in intro
-    /// mode.
+    /// Pauses on focus loss and resumes on focus gain, only while a video plays, not in intro
+    /// mode and not behind the open skip panel.
     /// </summary>
     void OnApplicationFocusChange(bool focusStatus)
     {
-        if (isPlaying && !isIntroManager)
+        if (isPlaying && !isIntroManager && !skipVideoPanel.gameObject.activeInHierarchy)
         {
             PauseVideo(!focusStatus);
         }
@@ -256,7 +256,7 @@ public class scr_VideoManager : MonoBehaviour
 
     /// <summary>
     /// The screen goes black before the video is loaded and before the lobby is hidden, so the
-    /// switch can't be seen; isPlaying is set only after setup so skip input is ignored until then.
+    /// switch can't be seen; skipping is enabled only once the video has loaded.
     /// </summary>
     void PrepareForPlay(bool enableSkipButton, int idx)
     {
@@ -279,7 +279,6 @@ public class scr_VideoManager : MonoBehaviour
         {
             scr_GOList.Instance.GetLobby().SetActive(false);
         }
-        EnableSkipButton(enableSkipButton);
         isPlaying = true;
 
         _BeenSkipped = false;
@@ -324,6 +323,7 @@ public class scr_VideoManager : MonoBehaviour
         // The fade starts as playback begins, so the first frames of the video are shown through
         // the fading black.
         EnableBlackScreen(false, blackFade);
+        EnableSkipButton(enableSkipButton);
 
         PlayVideo(idx);
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using LoF;
 using StandIn;
@@ -42,7 +43,17 @@ public class RoomGeneratorTests
 
 		scr_RenderSettings.Instance.lightRatioPC = 1.5f;
 
-		generator.Init(configs);
+		// The player's locale writes decimals with a comma; the templates' points still read as such.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			generator.Init(configs);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 
 		List<scr_Room> rooms = scr_GOList.Instance.rooms;
 		Assert.Equal(new[] { 0f, 75f, 150f }, rooms.Select(r => r.transform.position.x));
@@ -165,31 +176,31 @@ public class RoomGeneratorTests
 		dev.testAllCombat = true;
 		dev.testAllRoom = true;
 		dev.levelForTest = 1;
-		List<scr_RoomConfig> configs = Enumerable.Range(0, 8).Select(i => Combat(i, combatType.Hard)).ToList();
+		List<scr_RoomConfig> configs = Enumerable.Range(0, 16).Select(i => Combat(i, combatType.Hard)).ToList();
 
 		generator.CreateRooms(configs);
 
-		Assert.Equal(new[] { "config_1_E1_1", "config_1_E1_2", "config_1_M1_1", "config_1_M1_2", "config_1_M1_boss_1", "config_1_M1_boss_2", "config_1_H1_1", "config_1_H1_2" }, configs.Select(c => c.nmeConfig));
+		Assert.Equal(new[] { "E1_1", "E1_2", "E2_1", "E2_2", "M1_1", "M1_2", "M2_1", "M2_2", "M1_boss_1", "M1_boss_2", "M2_boss_1", "M2_boss_2", "H1_1", "H1_2", "H2_1", "H2_2" }.Select(c => "config_1_" + c), configs.Select(c => c.nmeConfig));
 		Assert.Equal(2, dev.levelForTest);
 		Assert.Equal(combatType.Easy, dev.combatRoomType);
 		// config_1_E1_2 places the avatar itself; the others leave the template's spawn point.
 		List<scr_Room> rooms = scr_GOList.Instance.rooms;
 		Assert.Equal(new[] { -6f, -3f, -6f }, rooms.Take(3).Select(r => r.transform.Find("characterSpawner").position.z));
-		Assert.Contains("Log: Total count of obstacle in the game : 8", Engine.Logs);
+		Assert.Contains("Log: Total count of obstacle in the game : 16", Engine.Logs);
 		AssertNoError();
 
-		// With testAllCombat alone the walk stops after the first template: the rest become locked Prisons.
+		// With testAllCombat alone the walk stops after the last template: the rest become locked Prisons.
 		generator = Start();
 		scr_DevManager.Instance.testAllCombat = true;
-		configs = Enumerable.Range(0, 3).Select(i => Combat(i, combatType.Easy)).ToList();
+		configs = Enumerable.Range(0, 5).Select(i => Combat(i, combatType.Easy)).ToList();
 
 		generator.CreateRooms(configs);
 
-		Assert.Equal(new[] { "config_1_E1_1", "config_1_E1_2" }, configs.Take(2).Select(c => c.nmeConfig));
-		Assert.Equal(roomTypeEnum.Mystery, configs[2].roomType);
-		Assert.True(configs[2].locked);
-		Assert.Equal("Prison", configs[2].roomTemplateIndex);
-		Assert.Equal(2, scr_GOList.Instance.rooms[2].transform.Find("lightRoot").childCount);
+		Assert.Equal(new[] { "config_1_E1_1", "config_1_E1_2", "config_1_E2_1", "config_1_E2_2" }, configs.Take(4).Select(c => c.nmeConfig));
+		Assert.Equal(roomTypeEnum.Mystery, configs[4].roomType);
+		Assert.True(configs[4].locked);
+		Assert.Equal("Prison", configs[4].roomTemplateIndex);
+		Assert.Equal(2, scr_GOList.Instance.rooms[4].transform.Find("lightRoot").childCount);
 		AssertNoError();
 	}
 }

@@ -115,7 +115,12 @@ public class VideoTests
 	{
 		scr_VideoManager vm = StartWorld();
 		vm.PlayVideoByindex(true, 4);
-		Engine.Step(5);
+		// While the video loads there is no skipping: no button, and Escape opens no panel.
+		Assert.False(vm.skipButton.gameObject.activeSelf);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
+		Assert.False(vm.skipVideoPanel.gameObject.activeSelf);
+		Engine.Step(4);
 		Assert.True(vm.skipButton.gameObject.activeSelf);
 
 		Engine.Focus(false);
