@@ -623,8 +623,9 @@ public class scr_RoomGenerator
     }
 
     /// <summary>
-    /// The header before '* Scenery_' holds lightmap counts as first tokens; each line adds to the
-    /// running total, and the last one read becomes this room's count.
+    /// The header before '* Scenery_' holds lightmap counts as first tokens, then the lightmaps'
+    /// resource paths; each line adds to the running total and to lightmapList, and the last one
+    /// read becomes this room's count.
     /// </summary>
     private void SetLightMap(GameObject room)
     {
@@ -653,6 +654,8 @@ public class scr_RoomGenerator
             int lightmapCount = int.Parse(parameters[0]);
             _LightmapCountForThisRoom = int.Parse(parameters[0]);
             _LightmapIndexCount += lightmapCount;
+            // The tokens after the count are the resource paths of this room's lightmaps, in order.
+            for (int i = 1; i < parameters.Count; i++) lightmapList.Add(parameters[i]);
         }
     }
 

@@ -83,6 +83,7 @@ public class RoomGeneratorTests
 
 		// Each template brings 2 lightmaps; its local index 1 lands after the earlier rooms' ones.
 		Assert.Equal(new[] { 1, 3, 5 }, rooms.Select(r => Child(r, "animSceneryRoot", 0).GetComponent<Renderer>().lightmapIndex));
+		Assert.Equal(6, LightmapSettings.lightmaps.Length);
 		Material tile = Child(rooms[1], "floorRoot", 1).GetComponent<Renderer>().sharedMaterial;
 		Assert.Equal(new Vector2(0.1925f, 0.1925f), tile.mainTextureScale);
 		Assert.Equal(new Vector2(-0.25f, 0f), tile.mainTextureOffset);
