@@ -1,7 +1,7 @@
 /*
  * Keeps a UILabel showing one resource from scr_ResourceManager and animates it toward the real
  * value. When the shown number differs and no change is running, Update either copies the value
- * (instantChange) or starts ChangeResourceAmountDynamicaly. That coroutine enlarges the font,
+ * (instantChange) or starts ChangeResourceAmountDynamically. That coroutine enlarges the font,
  * steps the number with one of two counters until it matches, then restores the font. With
  * delayedPlay set, changes wait until startPlay is true, and startPlay resets after each change.
  * Gains register a loot effect that stays on while registrations remain, and disabling snaps the
@@ -71,7 +71,7 @@ public class scr_PlayerResourceLabel : MonoBehaviour
                     // Only increases start the loot effect; decreases just animate the number.
                     if(scr_ResourceManager.Instance.GetResource(type) > _CurrentShownResourceQuantity)
                         RegisterFXUsage();                
-                    StartCoroutine(ChangeResourceAmountDynamicaly());
+                    StartCoroutine(ChangeResourceAmountDynamically());
                 }
             }
         }
@@ -97,7 +97,7 @@ public class scr_PlayerResourceLabel : MonoBehaviour
         startPlay = false;
     }
 
-    IEnumerator ChangeResourceAmountDynamicaly()
+    IEnumerator ChangeResourceAmountDynamically()
     {
         OnChange = true;
 

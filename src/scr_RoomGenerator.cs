@@ -129,7 +129,7 @@ public class scr_RoomGenerator
     /// Same reload as CheckPossibleCombatRooms but for an explicit level, used when a room
     /// overrides its level.
     /// </summary>
-    private void ChangeTemplace(int index)
+    private void ChangeTemplateLevel(int index)
     {
         _TemplateLevel = index;
 
@@ -432,7 +432,7 @@ public class scr_RoomGenerator
         // An overrideLevelIndex of 0 or less means no override; a different level reloads the
         // lists, which then stay on that level for later rooms until another reload.
         if (cfg.overrideLevelIndex > 0 && cfg.overrideLevelIndex != _TemplateLevel)
-            ChangeTemplace(cfg.overrideLevelIndex);
+            ChangeTemplateLevel(cfg.overrideLevelIndex);
 
         // Unknown difficulty values fall through to the Easy list.
         switch (cfg.combat)
@@ -597,7 +597,7 @@ public class scr_RoomGenerator
         else _AllCombatRoomUsed = true;
     }
 
-    // Create_astar at maps position if it is not already created
+    // Creates the astar at the map's position if it is not already created
     private void CreateAstar()
     {
         // Both checks are needed because a destroyed Unity object is not a null reference yet

@@ -198,7 +198,7 @@ public class scr_TutorialManager : MonoBehaviour
     /// </summary>
     public int currentTuto2Step { get; set; }
 
-    public bool m_LastHotManagerAlreadySpawn { get; set; }
+    public bool m_LastHitManagerAlreadySpawn { get; set; }
     private int m_LastCardIdEntered;
 
     /// <summary>
@@ -1494,7 +1494,7 @@ public class scr_TutorialManager : MonoBehaviour
     public void SpawnLastHitManager()
     {
         // Does nothing once the manager has spawned or room 3 is completed.
-        if (m_LastHotManagerAlreadySpawn || m_TutoRoomsCompleted[3])
+        if (m_LastHitManagerAlreadySpawn || m_TutoRoomsCompleted[3])
             return;
 
         if (m_LastHitManager != null)
@@ -1505,7 +1505,7 @@ public class scr_TutorialManager : MonoBehaviour
 
         // The flag is set before instantiation, so a repeated call within the same frame returns
         // early.
-        m_LastHotManagerAlreadySpawn = true;
+        m_LastHitManagerAlreadySpawn = true;
 
         // spawning the last hit manager
         m_LastHitManager = Instantiate(lastHitManager, Vector3.zero, Quaternion.identity) as GameObject;
@@ -1516,7 +1516,7 @@ public class scr_TutorialManager : MonoBehaviour
 
     /// <summary>
     /// Tears down any running last-hit tutorial and its panel, then spawns a fresh manager. It
-    /// skips m_LastHotManagerAlreadySpawn and only stops when room 3 is completed.
+    /// skips m_LastHitManagerAlreadySpawn and only stops when room 3 is completed.
     /// </summary>
     public void ResetLastHitManager()
     {
@@ -2196,7 +2196,7 @@ public class scr_TutorialManager : MonoBehaviour
     //Unlock skills
     List<scr_Power> mobilityToUnlock = new List<scr_Power>();
     /// <summary>
-    /// Filled by ResetkSills and re-applied by UnlockSkill after power status has been
+    /// Filled by ResetSkills and re-applied by UnlockSkill after power status has been
     /// re-initialised.
     /// </summary>
     List<scr_Power> passiveToUnlock = new List<scr_Power>();
@@ -2223,7 +2223,7 @@ public class scr_TutorialManager : MonoBehaviour
     /// tutorial mode, with UnlockSkill as the callback to reactivate the snapshot. It then switches
     /// back to CardsTutorial and grants the snipe relic.
     /// </summary>
-    public void ResetkSills()
+    public void ResetSkills()
     {
         passiveToUnlock = scr_PowerInfoManager.instance.passive.GetActivePower();
         mobilityToUnlock = scr_PowerInfoManager.instance.mobility.GetActivePower();
