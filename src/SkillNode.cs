@@ -49,9 +49,9 @@ public class SkillNode: IComparable<SkillNode>
             return compared.parentList == null ? this.id.CompareTo(compared.id) : 1;
         if(compared.parentList == null)
             return -1;
-        int up = parentList.Count.CompareTo(compared.parentList.Count);
-        if(up != 0)
-            return up;
+        int byParentCount = parentList.Count.CompareTo(compared.parentList.Count);
+        if(byParentCount != 0)
+            return byParentCount;
         return this.id.CompareTo(compared.id);
     }
 }

@@ -219,7 +219,7 @@ public class scr_Panel_TitleScreen : MonoBehaviour
 		myTween.Play(forward);
 	}
 
-	public void StartGame(LoF.CharacterEnum sender)
+	public void StartGame(LoF.CharacterEnum character)
 	{
 		// _StartedGame stops a second card pick from starting another transition; OnEnable clears
 		// it.
@@ -235,7 +235,7 @@ public class scr_Panel_TitleScreen : MonoBehaviour
 
 		// Runs on the game manager so the sequence keeps going after this panel is deleted or
 		// disabled.
-		scr_GameManager.Instance.StartCoroutine(GoToGameSelectCo(sender));
+		scr_GameManager.Instance.StartCoroutine(GoToGameSelectCo(character));
 	}
 	
 	IEnumerator GoToGameSelectCo(LoF.CharacterEnum character)

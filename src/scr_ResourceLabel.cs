@@ -151,19 +151,19 @@ public class scr_ResourceLabel : MonoBehaviour
         addedResource.transform.localPosition = _AddedResourceOriginalPos;
         addedResource.SetActive(true);
 
-        float   timer = 0f;
+        float   elapsed = 0f;
         int     currentCounter = 0;
         int     i = 0;
-        while(timer < timeBeforeAdding)
+        while(elapsed < timeBeforeAdding)
         {
             yield return null;
-            timer += Time.unscaledDeltaTime;
+            elapsed += Time.unscaledDeltaTime;
             // Counts with the same growing step as scr_PlayerResourceLabel, clamped to the goal,
             // one step per frame. With timer set, i grows by 6 per step, so the first steps add 1
             // and then 3.
             while(currentCounter != AddedGoal()) //Tant que le compteur n'est pas arrivé
             {
-                if(this.timer)
+                if(timer)
                     i += 5;
                 
                 i += 1;
@@ -171,7 +171,7 @@ public class scr_ResourceLabel : MonoBehaviour
                 currentCounter = currentCounter < AddedGoal() ? Mathf.Min(currentCounter + added, AddedGoal()) : Mathf.Max(currentCounter - added, AddedGoal());
                 UpdateAddedLabel(currentCounter);
                 yield return null;
-                timer = Time.unscaledDeltaTime;
+                elapsed = Time.unscaledDeltaTime;
             }
         }
         

@@ -178,9 +178,9 @@ public class scr_RoomConfig // class that holds the roomType enum and a value in
 	/// </summary>
 	private void			SwitchRandom()
 	{
-		int SaveSeed = Random.seed;
+		int savedSeed = Random.seed;
 		Random.seed = randomSeed;
-		randomSeed = SaveSeed;
+		randomSeed = savedSeed;
 		return;
 	}
 

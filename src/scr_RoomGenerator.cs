@@ -909,9 +909,9 @@ public class scr_RoomGenerator
         int count = 0;
         string line = string.Empty;
 
-        GameObject obstaclesRoot = new GameObject();
-        obstaclesRoot.name = "collisionRoot";
-        obstaclesRoot.transform.position = Vector3.zero;
+        GameObject collisionRoot = new GameObject();
+        collisionRoot.name = "collisionRoot";
+        collisionRoot.transform.position = Vector3.zero;
 
         while ((line = _Reader.ReadLine()) != null)
         {
@@ -951,11 +951,11 @@ public class scr_RoomGenerator
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
 
             obj = Object.Instantiate(Resources.Load("Mdl_/Collision/" + name), pos, rotation) as GameObject;
-            obj.transform.parent = obstaclesRoot.transform;
+            obj.transform.parent = collisionRoot.transform;
             obj.name = "mdl_Collision_" + count;
             count++;
         }
-        obstaclesRoot.transform.parent = room.transform;
+        collisionRoot.transform.parent = room.transform;
     }
 
     /// <summary>
@@ -1027,9 +1027,9 @@ public class scr_RoomGenerator
     {
         string line = string.Empty;
 
-        GameObject lightsRoot = new GameObject();
-        lightsRoot.name = "projectorRoot";
-        lightsRoot.transform.position = Vector3.zero;
+        GameObject projectorRoot = new GameObject();
+        projectorRoot.name = "projectorRoot";
+        projectorRoot.transform.position = Vector3.zero;
 
         while ((line = _Reader.ReadLine()) != null)
         {
@@ -1069,12 +1069,12 @@ public class scr_RoomGenerator
             obj.GetComponent<Projector>().aspectRatio = float.Parse(parameters[10], CultureInfo.InvariantCulture);
             obj.GetComponent<Projector>().ignoreLayers = int.Parse(parameters[11]);
 
-            obj.transform.parent = lightsRoot.transform;
+            obj.transform.parent = projectorRoot.transform;
             obj.SetActive(true);
 
         }
 
-        lightsRoot.transform.parent = room.transform;
+        projectorRoot.transform.parent = room.transform;
     }
 
     /// <summary>
@@ -1259,24 +1259,24 @@ public class scr_RoomGenerator
             // Comment
             if (line2.StartsWith("*")) continue;
 
-            List<string> parameters2 = new List<string>();
+            List<string> parameters = new List<string>();
 
-            string[] split2 = line2.Split(' ');
-            for (int i = 0; i < split2.Length; i++)
+            string[] split = line2.Split(' ');
+            for (int i = 0; i < split.Length; i++)
             {
-                parameters2.Add(split2[i]);
+                parameters.Add(split[i]);
             }
 
             GameObject obj;
             Vector3 pos = Vector3.zero;
             Vector3 rot = Vector3.zero;
-            string name = parameters2[0];
-            pos.x = float.Parse(parameters2[1], CultureInfo.InvariantCulture) + room.transform.position.x;
-            pos.y = float.Parse(parameters2[2], CultureInfo.InvariantCulture) + room.transform.position.y;
-            pos.z = float.Parse(parameters2[3], CultureInfo.InvariantCulture) + room.transform.position.z;
-            rot.x = float.Parse(parameters2[4], CultureInfo.InvariantCulture);
-            rot.y = float.Parse(parameters2[5], CultureInfo.InvariantCulture);
-            rot.z = float.Parse(parameters2[6], CultureInfo.InvariantCulture);
+            string name = parameters[0];
+            pos.x = float.Parse(parameters[1], CultureInfo.InvariantCulture) + room.transform.position.x;
+            pos.y = float.Parse(parameters[2], CultureInfo.InvariantCulture) + room.transform.position.y;
+            pos.z = float.Parse(parameters[3], CultureInfo.InvariantCulture) + room.transform.position.z;
+            rot.x = float.Parse(parameters[4], CultureInfo.InvariantCulture);
+            rot.y = float.Parse(parameters[5], CultureInfo.InvariantCulture);
+            rot.z = float.Parse(parameters[6], CultureInfo.InvariantCulture);
 
             Quaternion rotation = Quaternion.identity;
             rotation.eulerAngles = new Vector3(rot.x, rot.y, rot.z);

@@ -261,9 +261,9 @@ public class scr_ShootTrap : scr_Trap
 		// The cooldown restarts when a burst starts, not when it ends. Example: delay 2 with 5
 		// shots 0.5 s apart gives a 2.5 s burst, so the next burst can start as soon as this one
 		// finishes.
-		bool nmeDetected = _SomethingInTrap && _TimeSinceLastActive >= delayBetweenActivations && !_Shooting;
+		bool readyToShoot = _SomethingInTrap && _TimeSinceLastActive >= delayBetweenActivations && !_Shooting;
 		
-		if (nmeDetected)
+		if (readyToShoot)
 		{
 			_TimeSinceLastActive = 0;
 			_ActiveTimer = 0;
@@ -516,19 +516,19 @@ public class scr_ShootTrap : scr_Trap
 		targetDir.Normalize();
 		
 		// The clamp keeps float rounding from pushing the dot product outside acos's domain.
-		float dot = Mathf.Acos(Mathf.Clamp(Vector3.Dot(targetTr.forward, targetDir), -1.0f, 1.0f));
+		float angleInRadians = Mathf.Acos(Mathf.Clamp(Vector3.Dot(targetTr.forward, targetDir), -1.0f, 1.0f));
 		
-		float angleDot = Vector3.Cross(targetTr.forward, targetDir).y > 0 ? 1 : -1;
+		float turnDirection = Vector3.Cross(targetTr.forward, targetDir).y > 0 ? 1 : -1;
 		
-		float angle = dot * Mathf.Rad2Deg;
+		float angle = angleInRadians * Mathf.Rad2Deg;
 		
 		if (lookAtAvatar && angle > rotationSpeed * Time.deltaTime)
 		{
-			targetTr.Rotate(Vector3.up * angleDot, rotationSpeed * Time.deltaTime);
+			targetTr.Rotate(Vector3.up * turnDirection, rotationSpeed * Time.deltaTime);
 		}
 		else
 		{
-			targetTr.Rotate(Vector3.up * angleDot, angle);
+			targetTr.Rotate(Vector3.up * turnDirection, angle);
 		}
 	}
 }

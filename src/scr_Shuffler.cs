@@ -127,12 +127,12 @@ public class scr_Shuffler : MonoBehaviour
         rend.materials[0].mainTexture = GetTexture("Verso_" + cfg.colorType, backgroundTex);
     }
 
-    Texture GetTexture(string frontTex, List<Texture>list)
+    Texture GetTexture(string textureName, List<Texture>list)
     {
         // Searches by exact texture name and returns null when none matches.
         for(int i = 0; i < list.Count; i++)
         {
-            if(list[i].name == frontTex)
+            if(list[i].name == textureName)
             {
                 return list[i];
             }
