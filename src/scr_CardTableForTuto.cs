@@ -49,7 +49,7 @@ public class scr_CardTableForTuto : scr_CardTable
 
         // Registered as the level's table, as scr_CardTable.Init does.
         scr_ResourceManager.Instance.currentLevel.cardTable = this;
-        List<scr_RoomConfig> roomConfigList = scr_ResourceManager.Instance.currentLevel.roomConfigList as List<scr_RoomConfig>;
+        List<scr_RoomConfig> roomConfigList = scr_ResourceManager.Instance.currentLevel.roomConfigList;
         for (int i = 0; i < roomConfigList.Count; i++)
         {
             GameObject go = Instantiate(emptyCard, cardList.transform.position, Quaternion.identity) as GameObject;

@@ -31,7 +31,7 @@ public class scr_Room : scr_WorldObject
 	/// </summary>
 	public List<Light> lights = new List<Light>();
 
-	public LoF.roomTypeEnum roomType = new LoF.roomTypeEnum();
+	public LoF.roomTypeEnum roomType = LoF.roomTypeEnum.UNUSED;
 
 	// Indexes
 	public int myRoomIndex;
@@ -654,7 +654,7 @@ public class scr_Room : scr_WorldObject
 			// resource change after the loop.
 			if (lootList[i] as scr_Loot_Mana)
 			{
-				totalMana += (lootList[i] as scr_Loot_Mana).Amount;
+				totalMana += lootList[i].Amount;
 				scr_Pooler.instance.ReturnGenericToPool(lootList[i].gameObject, false);
 				continue;
 			}

@@ -181,7 +181,6 @@ public class scr_RoomConfig // class that holds the roomType enum and a value in
 		int savedSeed = Random.seed;
 		Random.seed = randomSeed;
 		randomSeed = savedSeed;
-		return;
 	}
 
 	public void				SetColorType( LoF.colorType color )
@@ -238,7 +237,7 @@ public class scr_RoomConfig // class that holds the roomType enum and a value in
 	{
 		roomType = LoF.roomTypeEnum.Combat;
 		combat = (LoF.combatType)diff;
-		reward = (UnityEngine.Random.Range(0, 2) == 0) ? (LoF.rewardType)diff : (LoF.rewardType)diff + 1;
+		reward = (Random.Range(0, 2) == 0) ? (LoF.rewardType)diff : (LoF.rewardType)diff + 1;
 	}
 
 	/// <summary>
@@ -349,8 +348,7 @@ public class scr_RoomConfig // class that holds the roomType enum and a value in
 			case LoF.specialRoom.RandomLoot:
 				int resultLoot = LoF.scr_WorkManager.WeightedProbability(dataLoot);
 				// The developer-forced loot applies only together with an override type.
-				LoF.lootType loot = (overrideType >= 0 && scr_DevManager.Instance.forceMysteryLoot) ? scr_DevManager.Instance.mysteryRoomLoot : (LoF.lootType)resultLoot;
-				mysteryLoot = loot;
+				mysteryLoot = (overrideType >= 0 && scr_DevManager.Instance.forceMysteryLoot) ? scr_DevManager.Instance.mysteryRoomLoot : (LoF.lootType)resultLoot;
 				break;
 		}
 	}

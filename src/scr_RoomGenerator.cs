@@ -172,7 +172,7 @@ public class scr_RoomGenerator
             _CurrentlyCreatedRoomScript.Setup(roomCfgList[i]);
             // Rooms sit 75 units apart on x, so room 0 is at x = 0 and room 3 at x = 225; every
             // template coordinate is offset by this position.
-            room.transform.position = new Vector3(0 + (i * 75), 0, 0);
+            room.transform.position = new Vector3(i * 75, 0, 0);
             scr_GOList.Instance.AddRoomToList(_CurrentlyCreatedRoomScript);
 
             roomTextAsset = Resources.Load(roomCfgList[i].GetRoomPath() + roomCfgList[i].roomTemplateIndex) as TextAsset;
@@ -208,7 +208,7 @@ public class scr_RoomGenerator
             GameObject room = new GameObject("room" + roomCfgList[i].roomID);
             _CurrentlyCreatedRoomScript = room.AddComponent<scr_Room>();
             _CurrentlyCreatedRoomScript.Setup(roomCfgList[i]);
-            room.transform.position = new Vector3(0 + (i * 75), 0, 0);
+            room.transform.position = new Vector3(i * 75, 0, 0);
             scr_GOList.Instance.AddRoomToList(_CurrentlyCreatedRoomScript);
 
             roomTextAsset = Resources.Load(roomCfgList[i].GetRoomPath() + roomCfgList[i].roomTemplateIndex) as TextAsset;
@@ -652,7 +652,7 @@ public class scr_RoomGenerator
             }
 
             int lightmapCount = int.Parse(parameters[0]);
-            _LightmapCountForThisRoom = int.Parse(parameters[0]);
+            _LightmapCountForThisRoom = lightmapCount;
             _LightmapIndexCount += lightmapCount;
             // The tokens after the count are the resource paths of this room's lightmaps, in order.
             for (int i = 1; i < parameters.Count; i++) lightmapList.Add(parameters[i]);
@@ -665,7 +665,6 @@ public class scr_RoomGenerator
     /// </summary>
     private void GenerateScenery(GameObject room)
     {
-        int count = 0;
         string line = string.Empty;
         while ((line = _Reader.ReadLine()) != null)
         {
@@ -704,8 +703,6 @@ public class scr_RoomGenerator
 
             _CurrentlyCreatedRoomScript._SceneryToLoads.Add(new ToLoad(name, "Mdl_/Static_Scenery/", pos, rot, scale));
 
-
-            count++;
         }
     }
 
@@ -885,7 +882,7 @@ public class scr_RoomGenerator
                 Debug.LogError("Inexistant resource : " + "Mdl_/Dynamic_Assets/" + name);
             else
             {
-                obj = Object.Instantiate((Object)go, pos, rotation) as GameObject;
+                obj = Object.Instantiate(go, pos, rotation) as GameObject;
                 obj.transform.parent = dynAssetsRoot.transform;
                 // Names longer than 8 characters lose their last six, so a 10-character name keeps
                 // its first 4 before the counter is appended.

@@ -361,7 +361,6 @@ public class scr_ShootTrap : scr_Trap
 		{
 		case ("Player"):
 			_PlayerOnTrap = false;
-			;
 			break;
 		case ("nme"):
 			scr_NmeMain nmeScr = hit.GetComponentInParent<scr_NmeMain>();

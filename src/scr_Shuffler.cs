@@ -43,9 +43,9 @@ public class scr_Shuffler : MonoBehaviour
             cfg.SetRoomDifficulty( i == 0 ? 1 : Random.Range(0, 3));
             // Only cards after 0 can be locked, each with a 15% chance.
             cfg.locked = Random.value < 0.15f && i > 0;
-            // When the level state is 0, the color comes from the next level index. Example:
-            // levelIndex 2 gives color 3 in state 0 and color 2 otherwise.
-            cfg.colorType = (LoF.colorType) ((int)scr_GameManager.Instance.currentGameState.currentLevelState == 0 ? scr_GameManager.levelIndex + 1 : scr_GameManager.levelIndex);
+            // In the lobby state, the color comes from the next level index. Example:
+            // levelIndex 2 gives color 3 in the lobby and color 2 otherwise.
+            cfg.colorType = (LoF.colorType) (scr_GameManager.Instance.currentGameState.currentLevelState == LoF.levelStateEnum.Lobby ? scr_GameManager.levelIndex + 1 : scr_GameManager.levelIndex);
             if(scr_GameManager.Instance.inTutorial != LoF.InTutorialEnum.NotInTutorial)
                 cfg.containChallenge = false;
             SetCardTex(cfg, i);
@@ -149,7 +149,7 @@ public class scr_Shuffler : MonoBehaviour
         // A boss-rune card picks its texture number with the same level-state rule used for
         // colorType.
         if(cfg.WasBossRune)
-            return GetTexture("Main_BossRune_"+ ((int)scr_GameManager.Instance.currentGameState.currentLevelState == 0 ? scr_GameManager.levelIndex + 1 : scr_GameManager.levelIndex), mainTex);
+            return GetTexture("Main_BossRune_"+ (scr_GameManager.Instance.currentGameState.currentLevelState == LoF.levelStateEnum.Lobby ? scr_GameManager.levelIndex + 1 : scr_GameManager.levelIndex), mainTex);
         switch(cfg.roomType)
         {
             case LoF.roomTypeEnum.Combat:

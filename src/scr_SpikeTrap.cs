@@ -186,11 +186,10 @@ public class scr_SpikeTrap : scr_Trap
 		if (_PlayerOnTrap)
 		{
 			scr_Avatar avaScr = scr_GOList.Instance.GetCurrentAvatarScript();
-			GameObject trapGO = gameObject;
 			
 			// Called every frame the avatar is on the trap; impact FX appears only when the call
 			// returns true.
-			bool receivedDamage = avaScr.ReceiveDamage(amountDamageDealedToAvatar, "Trap", null, trapGO);
+			bool receivedDamage = avaScr.ReceiveDamage(amountDamageDealedToAvatar, "Trap", null, gameObject);
 			
 			if (receivedDamage)
 			{

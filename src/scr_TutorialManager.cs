@@ -2283,7 +2283,7 @@ public class scr_TutorialManager : MonoBehaviour
         if (scr_LastHit_Tutorial_Manager.Instance)
             scr_LastHit_Tutorial_Manager.Instance.DestroyLastHitTuto();
 
-        scr_GameManager.Instance.UnlockDifficulty(1, LoF.CharacterEnum.Aeon);
+        scr_GameManager.Instance.UnlockDifficulty((int)Difficulty.NormalMode, LoF.CharacterEnum.Aeon);
 
         // Normal population is re-applied before PopulateTable, so the rebuilt table uses it.
         scr_DataManager.Instance.ReApplyGoodTablePopulationAfterCardsTutorial();

@@ -36,8 +36,8 @@ public class scr_VideoPlayerInterface : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        videoPlayerPC.gameObject.SetActive(false);
-        videoPlayerIOS.gameObject.SetActive(false);
+        videoPlayerPC.SetActive(false);
+        videoPlayerIOS.SetActive(false);
     }
 
     private void Start()
@@ -66,15 +66,9 @@ public class scr_VideoPlayerInterface : MonoBehaviour
         }
         _Initialized = true;
 
-        bool canPlay = false;
-
-        videoPlayerIOS.gameObject.SetActive(true);
+        videoPlayerIOS.SetActive(true);
         multiPlayer = videoPlayerIOS.GetComponent<monoflow.MPMP>();
-        if (multiPlayer != null)
-        {
-            canPlay = true;
-        }
-        return canPlay;
+        return multiPlayer != null;
     }
 
     public void PrepareForPlay(string videoName)
